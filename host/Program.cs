@@ -15,12 +15,14 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	const float Step = 1f / 30;
 
 	static void Main()
 	{
+		// The game runs in its own folder, where its Resources/ and Uniforms/ data lie.
+		System.IO.Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 		Engine.sceneLoader = Scenes.Load;
 		Engine.LoadScene("Splash");
 		Console.WriteLine("Loaded scene: Splash. Type 'help' for commands.");
@@ -40,14 +42,13 @@ static class Program
 
 	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	static void Run(string[] a)
+	public static void Run(params string[] a)
 	{
 		switch (a[0].ToLowerInvariant())
 		{
 			case "press":
-				UIButtonMessage button = Engine.AllObjects().Where(g => g.activeInHierarchy)
-					.SelectMany(g => g.GetComponents<UIButtonMessage>()).FirstOrDefault(b => b.functionName == a[1]);
-				if (button == null) { Console.WriteLine("No active button calls " + a[1]); return; }
+				UIButtonMessage button = Buttons().FirstOrDefault(b => b.functionName == a[1]);
+				if (button == null) { Console.WriteLine("No button on screen calls " + a[1]); return; }
 				button.OnClick();
 				Frames(1);
 				break;
@@ -68,17 +69,35 @@ static class Program
 		for (int i = 0; i < n && !Application.quitRequested; i++) Engine.Frame(Step);
 	}
 
-	/// <summary>What the screen shows: each active panel's visible labels and its buttons.</summary>
+	/// <summary>A UI object shows when its place, summed up the tree, is on the 1280×720 screen
+	/// and its own and its parents' alpha are not faded out.</summary>
+	static bool Visible(GameObject go)
+	{
+		Vector3 p = Vector3.zero;
+		float alpha = 1;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			p += t.localPosition;
+			UIWidget w = t.GetComponent<UIWidget>();
+			TweenAlpha fade = t.GetComponent<TweenAlpha>();
+			alpha *= w != null ? w.alpha : fade != null ? fade.current : 1;
+		}
+		return Math.Abs(p.x) < 640 && Math.Abs(p.y) < 360 && alpha > 0.01f;
+	}
+
+	static System.Collections.Generic.IEnumerable<UIButtonMessage> Buttons()
+	{
+		return Engine.AllObjects().Where(g => g.activeInHierarchy && Visible(g)).SelectMany(g => g.GetComponents<UIButtonMessage>()).Where(b => b.enabled);
+	}
+
+	/// <summary>What the screen shows: the visible labels, then the visible buttons.</summary>
 	public static string Screenshot()
 	{
 		var sb = new System.Text.StringBuilder("== " + Application.loadedLevelName + " ==\n");
-		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy))
-		{
-			foreach (UILabel l in go.GetComponents<UILabel>().Where(l => l.enabled && l.alpha > 0.01f && l.text != ""))
+		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && Visible(g)))
+			foreach (UILabel l in go.GetComponents<UILabel>().Where(l => l.enabled && l.text != ""))
 				sb.Append("  " + go.transform.parent?.name + "/" + go.name + ": " + l.text.Replace("\n", " | ") + "\n");
-			foreach (UIButtonMessage b in go.GetComponents<UIButtonMessage>().Where(b => b.enabled))
-				sb.Append("  [button " + b.functionName + "]\n");
-		}
+		sb.Append("  buttons: " + string.Join(" ", Buttons().Select(b => b.functionName).Distinct()) + "\n");
 		return sb.ToString();
 	}
 }

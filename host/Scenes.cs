@@ -4,15 +4,19 @@
  * fields a scene sets. Only what the scripts read.
  */
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
-static class Scenes
+public static class Scenes
 {
 	public static void Load(string scene)
 	{
 		switch (scene)
 		{
 			case "Splash": Splash(); break;
+			case "Title Screen": TitleScreen(); break;
 			default: Console.WriteLine("Scene '" + scene + "' is not built by the host yet."); break;
 		}
 	}
@@ -38,5 +42,262 @@ static class Scenes
 		SplashScript splash = root.AddComponent<SplashScript>();
 		splash.title = Label("Title", root, "AXIS FOOTBALL");
 		splash.altText = Label("AltText", root, "Presented by the developers");
+	}
+
+	// Team folders under Uniforms/ and Resources/JerseryNumber/, in team-index order.
+	static readonly string[] Teams = { "arizona", "atlanta", "baltimore", "buffalo", "carolina", "chicago", "cincinatti",
+		"cleveland", "dallas", "denver", "detroit", "greenbay", "houston", "indianapolis", "jacksonville", "kansascity",
+		"miami", "minnesota", "newengland", "neworleans", "newyorkhulks", "newyorkrockets", "oakland", "philadelphia",
+		"pittsburgh", "sandiego", "sanfrancisco", "seattle", "stlouis", "tampabay", "tennessee", "washington" };
+
+	static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+
+	static T Add<T>(GameObject go) where T : MonoBehaviour
+	{
+		T script = go.AddComponent<T>();
+		scripts.Add(script);
+		return script;
+	}
+
+	static GameObject Panel(string name, GameObject parent, float x, float y)
+	{
+		GameObject go = Make(name, parent);
+		go.transform.localPosition = new Vector3(x, y, 0);
+		return go;
+	}
+
+	static void TitleScreen()
+	{
+		scripts.Clear();
+		Add<PersistentData>(Make("PersistentData"));
+		GameObject sound = Make("PersistentSound", null, "PersistentSound");
+		sound.AddComponent<AudioSource>();
+		Add<AudioFadeScript>(sound);
+		sound.AddComponent<UIWidget>();
+		GameObject music = Make("Music");
+		music.AddComponent<AudioSource>();
+		Add<MusicController>(music);
+		Make("ScreenFader", null, "ScreenFader").AddComponent<UIWidget>();
+		GameObject camera = Make("Main Camera", null, "MainCamera");
+		camera.AddComponent<Camera>();
+		CameraMovement cameraMovement = Add<CameraMovement>(camera);
+		cameraMovement.enabled = false;
+		cameraMovement.trans = camera.transform;
+		cameraMovement.cameraTrans = camera.transform;
+		TitleScreenCameraScript sky = Add<TitleScreenCameraScript>(Make("TitleCamera"));
+		sky.sunrise = Make("sunrise").transform;
+		sky.sunset = Make("sunset").transform;
+		sky.sunrise.gameObject.AddComponent<MeshRenderer>();
+		sky.sunset.gameObject.AddComponent<MeshRenderer>();
+
+		GameObject gc = Make("GameController", null, "GameController");
+		gc.AddComponent<AudioSource>();
+		GameSetup game = Add<GameSetup>(gc);
+		game.enabled = false;
+		foreach (Type t in new[] { typeof(Plays), typeof(HashIDs), typeof(SollaNexScript), typeof(TeamRosterScript),
+			typeof(AchievementManager), typeof(SceneFadeScript), typeof(StoreEvenHandler), typeof(UnityAdsManager) })
+			scripts.Add((MonoBehaviour)gc.AddComponent(t));
+		GameObject announcer = Make("Announcer", gc);
+		announcer.AddComponent<AudioSource>();
+		Add<AnnouncerScript>(announcer).announcerAudio = announcer.GetComponent<AudioSource>();
+		GameObject qb = Make("QBAudio", gc);
+		qb.AddComponent<AudioSource>();
+		Add<QBAudioScript>(qb);
+		GameObject pool = Make("UniformPool");
+		MobileUniformTexturePool texturePool = Add<MobileUniformTexturePool>(pool);
+		texturePool.allTeamUniforms = Teams.Select(t => new UnifromStruct
+			{ teamName = t, homeTexture = new Texture2D(1, 1), awayTexture = new Texture2D(1, 1) }).ToList();
+		Add<UniformManager>(pool);
+		Add<TeamUniformSelector>(pool);
+
+		GameObject ball = Make("Football");
+		ball.transform.position = new Vector3(0, 1, -40);
+		ball.AddComponent<Rigidbody>();
+		ball.AddComponent<SphereCollider>();
+		Add<BallScript>(ball).enabled = false;
+		game.ball = game.football = ball;
+		GameObject spot = Make("LandingSpot");
+		spot.AddComponent<MeshRenderer>();
+		spot.AddComponent<Animation>();
+		game.landingSpotScript = Add<LandingSpotScript>(spot);
+		game.landingSpot = spot;
+		game.curUserPlayers = new List<GameObject>();
+		game.curCompPlayers = new List<GameObject>();
+		game.curUserScriptRef = new List<PlayerAI>();
+		game.curCompScriptRef = new List<PlayerAI>();
+		for (int i = 0; i < 22; i++)
+		{
+			GameObject p = Make((i < 11 ? "User" : "Comp") + "Player" + i % 11);
+			p.transform.position = new Vector3(i * 3, 0, 40);
+			p.AddComponent<Rigidbody>();
+			p.AddComponent<CapsuleCollider>();
+			p.AddComponent<AudioSource>();
+			p.AddComponent<Animator>();
+			PlayerAI ai = Add<PlayerAI>(p);
+			ai.trans = p.transform;
+			(i < 11 ? game.curUserPlayers : game.curCompPlayers).Add(p);
+			(i < 11 ? game.curUserScriptRef : game.curCompScriptRef).Add(ai);
+		}
+		foreach (string side in new[] { "homeSideline", "awaySideline" })
+		{
+			GameObject line = Make(side);
+			SidelineManager manager = Add<SidelineManager>(line);
+			manager.players = new SidelinePlayer[5];
+			for (int i = 0; i < 5; i++)
+			{
+				GameObject p = Make("Sideline" + i, line);
+				p.AddComponent<Animator>();
+				manager.players[i] = Add<SidelinePlayer>(p);
+			}
+			typeof(GameSetup).GetField(side).SetValue(game, manager);
+		}
+
+		GameObject ui = Make("UI Root");
+		GameObject mainMenu = Panel("MainMenu", ui, 2000, 0), teamSelect = Panel("TeamSelect", ui, -2000, 0);
+		GameObject hud = Panel("HUD", ui, 0, 2000), seasonSelect = Panel("SeasonSelect", ui, 0, -2000);
+		GameObject seasonHome = Panel("SeasonHome", ui, 4000, 0), seasonTeamSelect = Panel("SeasonTeamSelect", ui, -4000, 0);
+		MenuController menu = Add<MenuController>(Make("MenuController", ui));
+		menu.mainMenu = mainMenu; menu.teamSelect = teamSelect; menu.gameSelect = hud;
+		menu.seasonSelect = seasonSelect; menu.seasonHome = seasonHome; menu.seasonTeamSelect = seasonTeamSelect;
+		Add<MobileController>(Make("MobileController", hud));
+
+		TitleScreenScript title = Add<TitleScreenScript>(mainMenu);
+		title.logos = Panel("logos", mainMenu, -200, 0);
+		title.navigation = Panel("navigation", mainMenu, 0, 0);
+		title.credits = Panel("credits", mainMenu, 0, -900);
+		Label("CreditsText", title.credits, "CREDITS | Design, code and art by the developers");
+		title.rules = Panel("rules", mainMenu, 0, -900);
+		Label("RulesText", title.rules, "RULES | Four downs to gain ten yards. Score more points than the other team.");
+		title.quickMatchMenu = Panel("quickMatchMenu", mainMenu, 249, -1000);
+		title.matchDes = Label("matchDes", title.quickMatchMenu, "").GetComponent<UILabel>();
+		title.teamSelect = teamSelect;
+		Buttons(title, title.navigation, "ShowQuickMatchTypes", "PlaySeasonMode", "ShowCredits", "ShowRules", "QuitGame", "ExitGame",
+			"PlayMoreGames", "LinkToFacebook", "LinkToTwitter", "LinkToGooglePlus", "LinkToYouTube", "LinkToSollaNex", "LinkToKickStarter");
+		Buttons(title, title.quickMatchMenu, "ShowPlayerVsAI", "ShowPlayerVsPlayer", "ShowCoachMode", "PlayPlayerVsAI",
+			"PlayPlayerVsPlayer", "PlayAIVsAI", "ShowMainMenu");
+		Buttons(title, title.credits, "ShowMainMenu");
+		Buttons(title, title.rules, "ShowMainMenu");
+
+		TeamSelectionScript teams = Add<TeamSelectionScript>(teamSelect);
+		teams.diffBG = Panel("diffBG", teamSelect, 0, -1000);
+		teams.instructions = Label("instructions", teamSelect, "").GetComponent<UILabel>();
+		Buttons(teams, teams.diffBG, "SelectDifficulty1", "SelectDifficulty2", "SelectDifficulty3", "SelectDifficulty4", "HideDifficultySelect");
+		Buttons(teams, teamSelect, "FadeToTitleScreen");
+		OnTeamSelectStats[] views = new OnTeamSelectStats[2];
+		for (int side = 0; side < 2; side++)
+		{
+			GameObject view = Make("TeamScrollView" + (side + 1), teamSelect);
+			view.AddComponent<UIGrid>();
+			OnTeamSelectStats stats = views[side] = Add<OnTeamSelectStats>(view);
+			stats.selectingTeam = side + 1;
+			stats.startingIndex = side;
+			stats.centerOnChild = view.AddComponent<UICenterOnChild>();
+			stats.possibleCenterObjects = Teams.Select(t => Make(t, view)).ToList();
+			stats.teamSelection = teams;
+		}
+		views[0].otherScrollView = views[1];
+		views[1].otherScrollView = views[0];
+		GameObject start = Make("StartButton", teamSelect);
+		start.AddComponent<UIButton>();
+		start.AddComponent<BoxCollider>();
+		UIButtonMessage startMessage = start.AddComponent<UIButtonMessage>();
+		startMessage.target = teamSelect;
+		startMessage.functionName = "SetTeamChoice";
+		views[0].startButton = views[1].startButton = start;
+		for (int i = 0; i < 32; i++) Buttons(teams, teamSelect, "Hover" + i);
+
+		Add<SeasonSelectScript>(seasonSelect).enabled = false;
+		SeasonHomeScript home = Add<SeasonHomeScript>(seasonHome);
+		home.enabled = false;
+		home.seasonStatItems = new SeasonStatsUI[32];
+		home.stats = Make("stats", seasonHome);
+		home.stats.SetActive(false);
+		for (int i = 0; i < 32; i++)
+		{
+			SeasonStatsUI item = home.seasonStatItems[i] = Add<SeasonStatsUI>(Make("SeasonStats" + i, home.stats));
+			item.seasonScript = home;
+			item.teamIndex = i;
+		}
+		HUDScript hudScript = Add<HUDScript>(hud);
+		hudScript.enabled = false;
+		Add<PlaySelection>(Make("PlaySelection", hud));
+		Add<AudibleScript>(Make("Audibles", hud));
+		Add<KickControlScript>(Make("KickControl", hud));
+		hudScript.mainMenu = Make("PauseMenu", hud);
+		Add<PauseMenuController>(hudScript.mainMenu);
+		hudScript.mainMenu.SetActive(false);
+		Add<ShowMessageScript>(Make("Message", hud));
+
+		foreach (MonoBehaviour script in scripts.ToList()) Fill(script);
+	}
+
+	/// <summary>A button for each named method, sending to the script's object.</summary>
+	static void Buttons(MonoBehaviour script, GameObject parent, params string[] methods)
+	{
+		foreach (string method in methods)
+		{
+			UIButtonMessage b = Make(method + "Button", parent).AddComponent<UIButtonMessage>();
+			b.target = script.gameObject;
+			b.functionName = method;
+		}
+	}
+
+	// How many items an inspector array holds, by field name; others hold one.
+	static int Size(string field)
+	{
+		switch (field)
+		{
+			case "logos": case "hitAreas": case "endZoneGraphics": case "jerseyNumbers": case "HUDLogos": case "teamNames":
+			case "teamRanksLbl": case "teamRecordsLbl": case "teamPlusMinusLbl": case "teamNamesLbl": case "slots": return 32;
+			case "passingStars": case "rushingStars": case "rushDefStars": case "passDefStars": case "specialStars": return 10;
+			case "weekTxt": case "recordTxt": case "diffTxt": case "emptySlotTxt": case "deleteBtn": return 3;
+			case "numsOff": case "namesOff": case "rushes": case "rushYards": case "receptions": case "recYards": case "touchdowns": return 9;
+			case "numsDef": case "namesDef": case "tackles": case "sacks": case "knockdowns": case "ints": case "fumRec": return 14;
+			case "playoffNamesLbl": return 16;
+			case "uiCameras": return 2;
+			case "timeouts": return 6;
+			default: return field.EndsWith("Logos") ? 32 : 4;
+		}
+	}
+
+	// Fields the scripts set themselves while playing; a scene leaves them empty.
+	static readonly string[] RunTimeFields = { "userPlayer", "userPlayerP2", "ballHolder", "ballHolderScript", "handOffTarget",
+		"passTarget", "inBlockWith", "inBlockWithScript", "coverageOn", "coveringPlayerScript", "lastShown" };
+
+	/// <summary>Sets each inspector field the explicit wiring left empty: the scene's script of that
+	/// type, a child object carrying the component, or a blank texture, material or clip.</summary>
+	static void Fill(MonoBehaviour script)
+	{
+		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			object v = f.GetValue(script);
+			if (v != null && !(v is Array a && a.Length == 0) || RunTimeFields.Contains(f.Name)) continue;
+			Type t = f.FieldType;
+			if (t.IsArray && t.GetArrayRank() == 1 && Item(t.GetElementType(), f.Name + 0, script) != null)
+			{
+				Array items = Array.CreateInstance(t.GetElementType(), Size(f.Name));
+				for (int i = 0; i < items.Length; i++) items.SetValue(Item(t.GetElementType(), f.Name + i, script), i);
+				f.SetValue(script, items);
+			}
+			else if (t == typeof(List<GameObject>)) f.SetValue(script, Enumerable.Range(0, 4).Select(i => Make(f.Name + i, script.gameObject)).ToList());
+			else if ((v = Item(t, f.Name, script)) != null) f.SetValue(script, v);
+		}
+	}
+
+	static object Item(Type t, string name, MonoBehaviour owner)
+	{
+		if (t == typeof(Texture)) return new Texture2D(1, 1);
+		if (t == typeof(Material)) return new Material();
+		if (t == typeof(AudioClip)) return new AudioClip();
+		if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) return null;
+		MonoBehaviour existing = scripts.FirstOrDefault(s => t.IsInstanceOfType(s));
+		if (existing != null) return existing;
+		if (name == "trans") return owner.transform;
+		if (t != typeof(GameObject) && t != typeof(Transform) && owner.GetComponent(t) != null) return owner.GetComponent(t);
+		if (typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(GameSetup).Assembly) return null;
+		GameObject go = Make(name, owner.gameObject);
+		if (t == typeof(GameObject)) { if (owner is GameSetup) go.AddComponent<MeshRenderer>(); return go; }
+		if (t == typeof(Transform)) return go.transform;
+		return go.AddComponent(t == typeof(Renderer) || t == typeof(Collider) ? (t == typeof(Renderer) ? typeof(MeshRenderer) : typeof(BoxCollider)) : t);
 	}
 }

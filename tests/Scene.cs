@@ -14,7 +14,31 @@ static class Scene
 		Input.Clear();
 		PlayerPrefs.path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		PlayerPrefs.Reload();
+		// A fresh process: no script's shared instance is left from the test before.
+		foreach (Type t in typeof(GameSetup).Assembly.GetTypes())
+			foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+				if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.IsLiteral) f.SetValue(null, null);
 		Engine.BeginScene();
+	}
+
+	/// <summary>Starts the game as the host does and lets the splash hand over to the title screen.</summary>
+	public static void StartHost()
+	{
+		Fresh();
+		Engine.sceneLoader = Scenes.Load;
+		Engine.LoadScene("Splash");
+		Run(6f);
+	}
+
+	/// <summary>Presses each named on-screen button in turn, with a second after each.</summary>
+	public static string Press(params string[] buttons)
+	{
+		foreach (string b in buttons)
+		{
+			Program.Run("press", b);
+			Run(1f);
+		}
+		return Program.Screenshot();
 	}
 
 	public static GameObject Make(string name, GameObject parent = null)
