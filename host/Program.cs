@@ -97,6 +97,10 @@ public static class Program
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy && Visible(g)))
 			foreach (UILabel l in go.GetComponents<UILabel>().Where(l => l.enabled && l.text != ""))
 				sb.Append("  " + go.transform.parent?.name + "/" + go.name + ": " + l.text.Replace("\n", " | ") + "\n");
+		var sprites = Engine.AllObjects().Where(g => g.activeInHierarchy && Visible(g)).SelectMany(g => g.GetComponents<UISprite>())
+			.Where(w => w.enabled && w.spriteName != "").Select(w => w.spriteName)
+			.GroupBy(n => n.TrimEnd("0123456789".ToCharArray()), n => n.Substring(n.TrimEnd("0123456789".ToCharArray()).Length));
+		sb.Append("  sprites: " + string.Join("; ", sprites.Select(g => g.Key + (g.Any(n => n != "") ? " " + string.Join(",", g) : g.Count() > 1 ? " x" + g.Count() : ""))) + "\n");
 		sb.Append("  buttons: " + string.Join(" ", Buttons().Select(b => b.functionName).Distinct()) + "\n");
 		return sb.ToString();
 	}

@@ -95,7 +95,7 @@ public static class Scenes
 		GameSetup game = Add<GameSetup>(gc);
 		game.enabled = false;
 		foreach (Type t in new[] { typeof(Plays), typeof(HashIDs), typeof(SollaNexScript), typeof(TeamRosterScript),
-			typeof(AchievementManager), typeof(SceneFadeScript), typeof(StoreEvenHandler), typeof(UnityAdsManager) })
+			typeof(AchievementManager), typeof(SceneFadeScript), typeof(UnityAdsManager) })
 			scripts.Add((MonoBehaviour)gc.AddComponent(t));
 		GameObject announcer = Make("Announcer", gc);
 		announcer.AddComponent<AudioSource>();
@@ -161,6 +161,11 @@ public static class Scenes
 		menu.seasonSelect = seasonSelect; menu.seasonHome = seasonHome; menu.seasonTeamSelect = seasonTeamSelect;
 		Add<MobileController>(Make("MobileController", hud));
 
+		StoreEvenHandler store = Add<StoreEvenHandler>(Panel("Store", mainMenu, 0, -300));
+		store.buyButton = Make("buyButton", store.gameObject);
+		store.restoreButton = Make("restoreButton", store.gameObject);
+		Buttons(store, store.buyButton, "buyGame");
+		Buttons(store, store.restoreButton, "restorePurchaes");
 		TitleScreenScript title = Add<TitleScreenScript>(mainMenu);
 		title.logos = Panel("logos", mainMenu, -200, 0);
 		title.navigation = Panel("navigation", mainMenu, 0, 0);
@@ -273,15 +278,22 @@ public static class Scenes
 			object v = f.GetValue(script);
 			if (v != null && !(v is Array a && a.Length == 0) || RunTimeFields.Contains(f.Name)) continue;
 			Type t = f.FieldType;
-			if (t.IsArray && t.GetArrayRank() == 1 && Item(t.GetElementType(), f.Name + 0, script) != null)
+			if (t.IsArray && t.GetArrayRank() == 1 && Fillable(t.GetElementType()))
 			{
 				Array items = Array.CreateInstance(t.GetElementType(), Size(f.Name));
-				for (int i = 0; i < items.Length; i++) items.SetValue(Item(t.GetElementType(), f.Name + i, script), i);
+				bool teams = f.Name.EndsWith("ogos");
+				for (int i = 0; i < items.Length; i++) items.SetValue(Item(t.GetElementType(), teams ? "logo:" + Teams[i] : f.Name + i, script), i);
 				f.SetValue(script, items);
 			}
 			else if (t == typeof(List<GameObject>)) f.SetValue(script, Enumerable.Range(0, 4).Select(i => Make(f.Name + i, script.gameObject)).ToList());
 			else if ((v = Item(t, f.Name, script)) != null) f.SetValue(script, v);
 		}
+	}
+
+	static bool Fillable(Type t)
+	{
+		return t == typeof(Texture) || t == typeof(Material) || t == typeof(AudioClip) || t == typeof(GameObject)
+			|| typeof(Component).IsAssignableFrom(t) && !(typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(GameSetup).Assembly);
 	}
 
 	static object Item(Type t, string name, MonoBehaviour owner)
@@ -296,7 +308,13 @@ public static class Scenes
 		if (t != typeof(GameObject) && t != typeof(Transform) && owner.GetComponent(t) != null) return owner.GetComponent(t);
 		if (typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(GameSetup).Assembly) return null;
 		GameObject go = Make(name, owner.gameObject);
-		if (t == typeof(GameObject)) { if (owner is GameSetup) go.AddComponent<MeshRenderer>(); return go; }
+		if (t == typeof(GameObject))
+		{
+			if (owner is GameSetup) go.AddComponent<MeshRenderer>();
+			else go.AddComponent<UISprite>().spriteName = name;
+			if (name == "loadingImage") go.GetComponent<UISprite>().alpha = 0;
+			return go;
+		}
 		if (t == typeof(Transform)) return go.transform;
 		return go.AddComponent(t == typeof(Renderer) || t == typeof(Collider) ? (t == typeof(Renderer) ? typeof(MeshRenderer) : typeof(BoxCollider)) : t);
 	}

@@ -14,6 +14,8 @@ static class Scene
 		Input.Clear();
 		PlayerPrefs.path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		PlayerPrefs.Reload();
+		Application.quitRequested = false;
+		Application.openedUrls.Clear();
 		// A fresh process: no script's shared instance is left from the test before.
 		foreach (Type t in typeof(GameSetup).Assembly.GetTypes())
 			foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
