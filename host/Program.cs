@@ -2,7 +2,7 @@
  * The start: a console program that does the engine's part for the scripts. It builds each scene
  * the scripts load (Scenes.cs), runs the engine stand-in's frames at a fixed step, and reads one
  * command a line from standard input:
- *   press NAME         click the button whose UIButtonMessage calls NAME
+ *   press NAME         click the on-screen button whose UIButtonMessage calls NAME, then let 0.5 s pass
  *   touch X Y [F]      put finger F (default 0) down, or move it, at screen point X,Y
  *   release [F]        lift finger F
  *   key K              press a key (e.g. Space)
@@ -50,7 +50,7 @@ public static class Program
 				UIButtonMessage button = Buttons().FirstOrDefault(b => b.functionName == a[1]);
 				if (button == null) { Console.WriteLine("No button on screen calls " + a[1]); return; }
 				button.OnClick();
-				Frames(1);
+				Frames(16); // the half-second panel slides settle
 				break;
 			case "touch": Input.SetTouch(a.Length > 3 ? int.Parse(a[3]) : 0, new Vector2(Num(a[1]), Num(a[2]))); Frames(1); break;
 			case "release": Input.ReleaseTouch(a.Length > 1 ? int.Parse(a[1]) : 0); Frames(1); break;
@@ -101,6 +101,7 @@ public static class Program
 			.Where(w => w.enabled && w.spriteName != "").Select(w => w.spriteName)
 			.GroupBy(n => n.TrimEnd("0123456789".ToCharArray()), n => n.Substring(n.TrimEnd("0123456789".ToCharArray()).Length));
 		sb.Append("  sprites: " + string.Join("; ", sprites.Select(g => g.Key + (g.Any(n => n != "") ? " " + string.Join(",", g) : g.Count() > 1 ? " x" + g.Count() : ""))) + "\n");
+		sb.Append("  playing: " + string.Join(" ", Engine.AllObjects().SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.loop && a.isPlaying).Select(a => a.clip.name)) + "\n");
 		sb.Append("  buttons: " + string.Join(" ", Buttons().Select(b => b.functionName).Distinct()) + "\n");
 		return sb.ToString();
 	}

@@ -75,7 +75,7 @@ public static class Scenes
 		Add<AudioFadeScript>(sound);
 		sound.AddComponent<UIWidget>();
 		GameObject music = Make("Music");
-		music.AddComponent<AudioSource>();
+		music.AddComponent<AudioSource>().loop = true;
 		Add<MusicController>(music);
 		Make("ScreenFader", null, "ScreenFader").AddComponent<UIWidget>();
 		GameObject camera = Make("Main Camera", null, "MainCamera");
@@ -105,8 +105,9 @@ public static class Scenes
 		Add<QBAudioScript>(qb);
 		GameObject pool = Make("UniformPool");
 		MobileUniformTexturePool texturePool = Add<MobileUniformTexturePool>(pool);
-		texturePool.allTeamUniforms = Teams.Select(t => new UnifromStruct
-			{ teamName = t, homeTexture = new Texture2D(1, 1), awayTexture = new Texture2D(1, 1) }).ToList();
+		texturePool.allTeamUniforms = Teams.Select(t => new UnifromStruct { teamName = t,
+			homeTexture = Uniform.GetUniformsFor(t).Single(u => u.UniformName == "Home").UniformTexture,
+			awayTexture = Uniform.GetUniformsFor(t).Single(u => u.UniformName == "Away").UniformTexture }).ToList();
 		Add<UniformManager>(pool);
 		Add<TeamUniformSelector>(pool);
 
@@ -147,7 +148,11 @@ public static class Scenes
 			{
 				GameObject p = Make("Sideline" + i, line);
 				p.AddComponent<Animator>();
-				manager.players[i] = Add<SidelinePlayer>(p);
+				SidelinePlayer player = manager.players[i] = Add<SidelinePlayer>(p);
+				player.bodyRend = Make("body", p).AddComponent<MeshRenderer>();
+				player.uniManager = p.AddComponent<UniformManager>();
+				typeof(UniformManager).GetField("uniformComponents", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player.uniManager, new Renderer[] { player.bodyRend });
+				typeof(UniformManager).GetField("jerseyNumber", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player.uniManager, Make("number", p).AddComponent<MeshRenderer>());
 			}
 			typeof(GameSetup).GetField(side).SetValue(game, manager);
 		}
@@ -300,7 +305,7 @@ public static class Scenes
 	{
 		if (t == typeof(Texture)) return new Texture2D(1, 1);
 		if (t == typeof(Material)) return new Material();
-		if (t == typeof(AudioClip)) return new AudioClip();
+		if (t == typeof(AudioClip)) return new AudioClip { name = name };
 		if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) return null;
 		MonoBehaviour existing = scripts.FirstOrDefault(s => t.IsInstanceOfType(s));
 		if (existing != null) return existing;

@@ -649,6 +649,11 @@ public class GameSetup : MonoBehaviour {
             endZone1.material.mainTexture = endZoneGraphics[compTeamIndex];
             endZone2.material.mainTexture = endZoneGraphics[compTeamIndex];
         }
+
+        // Each sideline wears its team's uniform: version 1 is home, 0 is away.
+        int homeIndex = userIsHomeTeam ? userTeamIndex : compTeamIndex, awayIndex = userIsHomeTeam ? compTeamIndex : userTeamIndex;
+        foreach (SidelinePlayer p in homeSideline.players) p.uniManager.ApplyUniform(uniformSelector.GetUniformsForTeam(homeIndex, 1), 1);
+        foreach (SidelinePlayer p in awaySideline.players) p.uniManager.ApplyUniform(uniformSelector.GetUniformsForTeam(awayIndex, 0), 0);
 		
 		// Places the ball half a unit past the starting line of scrimmage, on the current hash.
 		ballScript.trans.position = new Vector3(ballOnHash, 0, ballOn + 0.5f);

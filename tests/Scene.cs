@@ -16,6 +16,10 @@ static class Scene
 		PlayerPrefs.Reload();
 		Application.quitRequested = false;
 		Application.openedUrls.Clear();
+		StoreEvenHandler.didPurchaseGame = false;
+		Soomla.Store.StoreEvents.OnItemPurchased = delegate { };
+		Soomla.Store.StoreEvents.OnRestoreTransactionsFinished = delegate { };
+		Soomla.Store.StoreEvents.OnSoomlaStoreInitialized = delegate { };
 		// A fresh process: no script's shared instance is left from the test before.
 		foreach (Type t in typeof(GameSetup).Assembly.GetTypes())
 			foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
@@ -30,6 +34,14 @@ static class Scene
 		Engine.sceneLoader = Scenes.Load;
 		Engine.LoadScene("Splash");
 		Run(6f);
+	}
+
+	/// <summary>From the start, a quick match of team `user` against team `comp` at difficulty 7.</summary>
+	public static GameSetup StartMatch(int user, int comp, string type = "PlayPlayerVsAI")
+	{
+		StartHost();
+		Press("ShowQuickMatchTypes", type, "Hover" + user, "SetTeamChoice", "Hover" + comp, "SelectDifficulty2");
+		return UnityEngine.Object.FindObjectOfType<GameSetup>();
 	}
 
 	/// <summary>Presses each named on-screen button in turn, with a second after each.</summary>

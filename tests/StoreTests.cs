@@ -1,6 +1,9 @@
 /*
- * Store job: with the stand-in store the game stays unpaid and the buy and restore buttons stay.
+ * Jobs 8-10: the store stays unpaid, the sidelines wear the teams' uniforms, and the music follows
+ * the game state.
  */
+using System.Linq;
+using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
@@ -8,22 +11,53 @@ using Xunit;
 public class StoreTests
 {
 	[Fact]
-	public void BuyAndRestoreLeaveTheGameUnpaid()
+	public void BuyAndRestoreLeaveTheGameUnpaidAndTheButtonsStay()
 	{
-		Scene.Fresh();
-		GameObject buy = Scene.Make("Buy"), restore = Scene.Make("Restore");
-		StoreEvenHandler store = Scene.Make("Store").AddComponent<StoreEvenHandler>();
-		store.buyButton = buy;
-		store.restoreButton = restore;
-		Engine.EndScene();
-		Scene.Run(0.1f);
-
-		store.buyGame();
-		store.restorePurchaes();
-		Scene.Run(0.1f);
-
+		Scene.StartHost();
+		string screen = Scene.Press("buyGame", "restorePurchaes");
 		Assert.False(StoreEvenHandler.didPurchaseGame);
-		Assert.True(buy.activeSelf);
-		Assert.True(restore.activeSelf);
+		Assert.Contains("buyGame restorePurchaes", screen);
+	}
+
+	[Fact]
+	public void APurchaseOfTheFullGameHidesTheStoreButtons()
+	{
+		Scene.StartHost();
+		// Test only: the store reports a finished purchase, as a paying store would.
+		StoreEvents.OnItemPurchased(AxisFootballAssets.FULL_GAME_LTVG, "");
+		Assert.True(StoreEvenHandler.didPurchaseGame);
+		Assert.DoesNotContain("buyGame", Program.Screenshot());
+	}
+
+	[Fact]
+	public void SidelinesWearTheHomeAndAwayUniformsWithTheirNumberColours()
+	{
+		GameSetup game = Scene.StartMatch(0, 9);
+		UniformManager home = game.homeSideline.players[0].uniManager, away = game.awaySideline.players[0].uniManager;
+		Assert.Same(Uniform.GetUniformsFor("arizona").Single(u => u.UniformName == "Home").UniformTexture,
+			game.homeSideline.players[0].bodyRend.material.mainTexture);
+		Assert.Same(Uniform.GetUniformsFor("denver").Single(u => u.UniformName == "Away").UniformTexture,
+			game.awaySideline.players[0].bodyRend.material.mainTexture);
+		Color awayNumber = MobileUniformTexturePool.instance.uniformMap["denver"].awayJerseyNumberColor;
+		Assert.NotEqual(MobileUniformTexturePool.instance.uniformMap["denver"].homeJerseyNumberColor, awayNumber);
+	}
+
+	[Fact]
+	public void NumberColourLinesGiveHomeAndAwayColours()
+	{
+		Scene.StartHost();
+		UnifromStruct arizona = MobileUniformTexturePool.instance.uniformMap["ARIZONA"];
+		Assert.Equal(1f, arizona.homeJerseyNumberColor.g, 3);
+		Assert.Equal(14 / 255f, arizona.awayJerseyNumberColor.g, 3);
+		Assert.Equal(new Color(146 / 255f, 14 / 255f, 4 / 255f), Uniform.GetUniformsFor("arizona").Single(u => u.UniformName == "Away").JerseyNumberColor);
+	}
+
+	[Fact]
+	public void MenuMusicGivesWayToTheStadiumInAMatch()
+	{
+		Scene.StartHost();
+		Assert.Contains("playing: music", Program.Screenshot());
+		Scene.StartMatch(3, 4);
+		Assert.Contains("playing: stadium", Program.Screenshot());
 	}
 }
