@@ -130,7 +130,9 @@ public static class Scenes
 		{
 			GameObject p = Make((i < 11 ? "User" : "Comp") + "Player" + i % 11);
 			p.transform.position = new Vector3(i * 3, 0, 40);
-			p.AddComponent<Rigidbody>();
+			Rigidbody body = p.AddComponent<Rigidbody>();
+			body.useGravity = false; // players keep to the field; their scripts move them
+			body.freezeRotation = true;
 			p.AddComponent<CapsuleCollider>();
 			p.AddComponent<AudioSource>();
 			p.AddComponent<Animator>();
@@ -239,6 +241,57 @@ public static class Scenes
 		Add<ShowMessageScript>(Make("Message", hud));
 
 		foreach (MonoBehaviour script in scripts.ToList()) Fill(script);
+		MatchScreen(game, hudScript, hud);
+	}
+
+	/// <summary>The match HUD: labels inside the panels that show them, panels closed until the
+	/// scripts open them, and the buttons of each panel.</summary>
+	static void MatchScreen(GameSetup game, HUDScript h, GameObject hud)
+	{
+		game.HUD = hud;
+		foreach (FieldInfo f in typeof(GameSetup).GetFields().Where(f => f.FieldType == typeof(UILabel)))
+			((UILabel)f.GetValue(game)).transform.SetParent(hud.transform, false);
+		foreach (FieldInfo f in typeof(HUDScript).GetFields().Where(f => f.FieldType == typeof(UILabel) || f.FieldType == typeof(UILabel[])))
+		{
+			GameObject panel = f.Name.StartsWith("qb") || f.Name.EndsWith("Off") || new[] { "rushes", "rushYards", "receptions", "recYards", "touchdowns" }.Contains(f.Name)
+				? h.playerStatsOff : f.Name.EndsWith("Def") || new[] { "tackles", "sacks", "knockdowns", "ints", "fumRec" }.Contains(f.Name) ? h.playerStatsDef
+				: f.Name == "halftimeTxt" ? h.halftimeBG : f.Name == "formationHelpTxt" ? h.formationHelp : f.Name.EndsWith("Lbl") ? h.mainMenu : h.gameStats;
+			foreach (UILabel l in f.GetValue(h) is UILabel[] all ? all : new[] { (UILabel)f.GetValue(h) }) l.transform.SetParent(panel.transform, false);
+		}
+		h.playsBG = game.playsSelection.playsBG;
+		h.playSelectionBG = game.playsSelection.playsUIFrame;
+		foreach (string field in new[] { "passingStars", "rushingStars", "rushDefStars", "passDefStars", "specialStars", "matchupLogos", "gameStatsLogos" })
+			foreach (GameObject item in (GameObject[])typeof(HUDScript).GetField(field).GetValue(h))
+				item.transform.SetParent((field == "gameStatsLogos" ? h.gameStats : h.matchupMenu).transform, false);
+		PlaySelection plays = game.playsSelection;
+		foreach (GameObject item in plays.offPlayGraphics.Concat(plays.defPlayGraphics).Concat(plays.flippedPlayGraphics).Concat(plays.flipBtns)
+			.Concat(new[] { plays.offPlayHeader, plays.defPlayHeader, plays.audiblesBtn }))
+			item.transform.SetParent(plays.playsUIFrame.transform, false);
+		foreach (GameObject item in new[] { plays.playBtn1, plays.playBtn2, plays.playBtn3 }) item.transform.SetParent(plays.playsBG.transform, false);
+		foreach (GameObject item in plays.offPlayGraphics.Concat(plays.defPlayGraphics).Concat(plays.flippedPlayGraphics)
+			.Concat(new[] { plays.audiblesBG, game.audibleSelection.audibleBtn, game.audibleSelection.audibleBG, game.kickScript.kickBG }))
+			item.SetActive(false);
+		foreach (GameObject panel in new[] { h.gameStats, h.playerStatsOff, h.playerStatsDef, h.halftimeBG, h.formationHelp, h.closeBtn, h.ins1, h.ins2 })
+			panel.SetActive(false);
+		Buttons(h, hud, "ShowGameStats", "ShowOffPlayerStats", "ShowDefPlayerStats", "ShowMainMenu", "CallTimeout");
+		Buttons(h, h.matchupMenu, "SelectKickoff", "SelectKickReturn");
+		Buttons(h, h.mainMenu, "ToggleSound", "ToggleAnnouncer", "ExitGame", "HideMainMenu");
+		Buttons(h, h.gameStats, "HideGameStats");
+		Buttons(h, h.playerStatsOff, "HideOffPlayerStats");
+		Buttons(h, h.playerStatsDef, "HideDefPlayerStats");
+		Buttons(h, h.closeBtn, "HideAllMenus");
+		Buttons(h, h.halftimeBG, "StartSecondHalf");
+		Buttons(h, h.endGamePSBtn, "ExitGame");
+		Buttons(game.cameraScript, h.cameraTypeBtn, "ToggleCameraType");
+		for (int i = 1; i <= 16; i++) Buttons(plays, plays.playsUIFrame, "SelectFormation" + i);
+		Buttons(plays, plays.playsBG, "SelectPlay1", "SelectPlay2", "SelectPlay3");
+		Buttons(plays, plays.playBtn1, "SelectPlay4");
+		Buttons(plays, plays.playBtn2, "SelectPlay5");
+		Buttons(plays, plays.playBtn3, "SelectPlay6");
+		foreach (GameObject flip in plays.flipBtns) Buttons(plays, flip, "ToggleFlip");
+		Buttons(plays, plays.audiblesBG, "HideAudibles");
+		plays.playsUIFrame.SetActive(false);
+		plays.playsBG.SetActive(false);
 	}
 
 	/// <summary>A button for each named method, sending to the script's object.</summary>
@@ -265,6 +318,8 @@ public static class Scenes
 			case "numsDef": case "namesDef": case "tackles": case "sacks": case "knockdowns": case "ints": case "fumRec": return 14;
 			case "playoffNamesLbl": return 16;
 			case "uiCameras": return 2;
+			case "offPlayGraphics": case "defPlayGraphics": case "flippedPlayGraphics": return 9;
+			case "flipBtns": return 6;
 			case "timeouts": return 6;
 			default: return field.EndsWith("Logos") ? 32 : 4;
 		}
