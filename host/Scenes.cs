@@ -114,7 +114,7 @@ public static class Scenes
 		GameObject ball = Make("Football");
 		ball.transform.position = new Vector3(0, 1, -40);
 		ball.AddComponent<Rigidbody>();
-		ball.AddComponent<SphereCollider>();
+		ball.AddComponent<SphereCollider>().radius = 0.14f;
 		Add<BallScript>(ball).enabled = false;
 		game.ball = game.football = ball;
 		GameObject spot = Make("LandingSpot");

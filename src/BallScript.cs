@@ -92,7 +92,7 @@ public class BallScript : MonoBehaviour
 	/// <summary>The ground stops the fall and slows the roll.</summary>
 	void FixedUpdate()
 	{
-		if (trans.parent == null && trans.position.y < ballCollider.radius)
+		if (trans.parent == null && trans.position.y < ballCollider.radius && rigidbd.velocity.y <= 0)
 		{
 			trans.position = new Vector3(trans.position.x, ballCollider.radius, trans.position.z);
 			rigidbd.velocity = new Vector3(rigidbd.velocity.x * 0.9f, 0, rigidbd.velocity.z * 0.9f);

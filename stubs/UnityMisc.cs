@@ -150,13 +150,37 @@ namespace UnityEngine
 		public bool IsName(string n) { return Animator.StringToHash(n) == nameHash; }
 	}
 
-	/// <summary>Keeps the parameters the scripts set and the state they ask it to play; no clip is played.</summary>
+	/// <summary>
+	/// Keeps the parameters the scripts set; no clip is played. A plain controller stands in for the
+	/// players' animator asset: TackleType other than 0 is "Tackle"; ThrowBall held 0.3 s is
+	/// "QBThrowEnd"; an upright player in a kick play (PlayType 3-5) reaches "KickBallEnd" for one
+	/// tick 1 s after PlayActive; otherwise Speed above 0.1 is "Locomotion" and moves the object
+	/// forward by Speed times speed per second (root motion), else "Idle".
+	/// </summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
 		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		public float speed = 1f;
 		public int currentState;
+		float activeFor, throwFor;
+
+		internal void Step(float dt)
+		{
+			activeFor = GetBool("PlayActive") ? activeFor + dt : 0f;
+			throwFor = GetBool("ThrowBall") ? throwFor + dt : 0f;
+			int kind = GetInteger("PlayType");
+			if (GetInteger("TackleType") != 0) currentState = StringToHash("Base Layer.Tackle");
+			else if (throwFor >= 0.3f) currentState = StringToHash("Base Layer.QBThrowEnd");
+			else if (kind >= 3 && kind <= 5 && GetInteger("Stance") == 0 && activeFor >= 1f && activeFor < 1f + dt)
+				currentState = StringToHash("Base Layer.KickBallEnd");
+			else if (GetFloat("Speed") > 0.1f)
+			{
+				currentState = StringToHash("Base Layer.Locomotion");
+				transform.position += transform.forward * (GetFloat("Speed") * speed * dt);
+			}
+			else currentState = StringToHash("Base Layer.Idle");
+		}
 
 		public static int StringToHash(string name)
 		{
