@@ -115,6 +115,7 @@ public static class Scenes
 		ball.transform.position = new Vector3(0, 1, -40);
 		ball.AddComponent<Rigidbody>();
 		ball.AddComponent<SphereCollider>().radius = 0.14f;
+		ball.AddComponent<AudioSource>();
 		Add<BallScript>(ball).enabled = false;
 		game.ball = game.football = ball;
 		GameObject spot = Make("LandingSpot");
@@ -133,7 +134,9 @@ public static class Scenes
 			Rigidbody body = p.AddComponent<Rigidbody>();
 			body.useGravity = false; // players keep to the field; their scripts move them
 			body.freezeRotation = true;
-			p.AddComponent<CapsuleCollider>();
+			CapsuleCollider body2 = p.AddComponent<CapsuleCollider>();
+			body2.center = new Vector3(0, 1, 0); // a player's capsule stands on the feet
+			body2.radius = 0.4f;
 			p.AddComponent<AudioSource>();
 			p.AddComponent<Animator>();
 			PlayerAI ai = Add<PlayerAI>(p);
@@ -283,7 +286,7 @@ public static class Scenes
 		Buttons(h, h.halftimeBG, "StartSecondHalf");
 		Buttons(h, h.endGamePSBtn, "ExitGame");
 		Buttons(game.cameraScript, h.cameraTypeBtn, "ToggleCameraType");
-		for (int i = 1; i <= 16; i++) Buttons(plays, plays.playsUIFrame, "SelectFormation" + i);
+		for (int i = 1; i <= 16; i++) Buttons(plays, i <= 8 ? plays.offPlayHeader : plays.defPlayHeader, "SelectFormation" + i);
 		Buttons(plays, plays.playsBG, "SelectPlay1", "SelectPlay2", "SelectPlay3");
 		Buttons(plays, plays.playBtn1, "SelectPlay4");
 		Buttons(plays, plays.playBtn2, "SelectPlay5");
@@ -321,6 +324,7 @@ public static class Scenes
 			case "offPlayGraphics": case "defPlayGraphics": case "flippedPlayGraphics": return 9;
 			case "flipBtns": return 6;
 			case "timeouts": return 6;
+			case "playerSounds": return 14;
 			default: return field.EndsWith("Logos") ? 32 : 4;
 		}
 	}

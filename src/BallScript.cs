@@ -33,10 +33,11 @@ public class BallScript : MonoBehaviour
 		mainScript = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameSetup>();
 	}
 
-	/// <summary>The center sends the ball back to the player in slot 5.</summary>
+	/// <summary>The center sends the ball back to the player in slot 5, or to the punter (slot 6) on a punt.</summary>
 	public void snapBall()
 	{
-		PlayerAI receiver = mainScript.userOnOffense ? mainScript.curUserScriptRef[5] : mainScript.curCompScriptRef[5];
+		int slot = mainScript.playType == PlayType.Punt ? 6 : 5;
+		PlayerAI receiver = mainScript.userOnOffense ? mainScript.curUserScriptRef[slot] : mainScript.curCompScriptRef[slot];
 		Release(false);
 		rigidbd.velocity = (receiver.trans.position + new Vector3(0, 1, 0) - trans.position).normalized * 15f;
 	}

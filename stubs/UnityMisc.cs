@@ -154,8 +154,9 @@ namespace UnityEngine
 	/// Keeps the parameters the scripts set; no clip is played. A plain controller stands in for the
 	/// players' animator asset: TackleType other than 0 is "Tackle"; ThrowBall held 0.3 s is
 	/// "QBThrowEnd"; an upright player in a kick play (PlayType 3-5) reaches "KickBallEnd" for one
-	/// tick 1 s after PlayActive; otherwise Speed above 0.1 is "Locomotion" and moves the object
-	/// forward by Speed times speed per second (root motion), else "Idle".
+	/// tick 1 s after PlayActive; otherwise Speed above 0.1 is "Locomotion", else "Idle". Root
+	/// motion sets the rigidbody's ground velocity: forward at half of Speed times speed (units a second) in Locomotion when
+	/// not blocking, a lunge that slows by a tenth a tick in Tackle, still otherwise.
 	/// </summary>
 	public class Animator : Behaviour
 	{
@@ -174,12 +175,13 @@ namespace UnityEngine
 			else if (throwFor >= 0.3f) currentState = StringToHash("Base Layer.QBThrowEnd");
 			else if (kind >= 3 && kind <= 5 && GetInteger("Stance") == 0 && activeFor >= 1f && activeFor < 1f + dt)
 				currentState = StringToHash("Base Layer.KickBallEnd");
-			else if (GetFloat("Speed") > 0.1f)
-			{
-				currentState = StringToHash("Base Layer.Locomotion");
-				transform.position += transform.forward * (GetFloat("Speed") * speed * dt);
-			}
+			else if (GetFloat("Speed") > 0.1f) currentState = StringToHash("Base Layer.Locomotion");
 			else currentState = StringToHash("Base Layer.Idle");
+			Rigidbody body = GetComponent<Rigidbody>();
+			if (body == null || body.isKinematic) return;
+			Vector3 move = currentState == StringToHash("Base Layer.Locomotion") && !GetBool("IsBlocking") ? transform.forward * (GetFloat("Speed") * speed * 0.5f) : Vector3.zero;
+			if (currentState == StringToHash("Base Layer.Tackle")) move = body.velocity * 0.9f;
+			body.velocity = new Vector3(move.x, body.velocity.y, move.z);
 		}
 
 		public static int StringToHash(string name)
