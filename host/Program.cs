@@ -85,7 +85,7 @@ public static class Program
 		return Math.Abs(p.x) < 640 && Math.Abs(p.y) < 360 && alpha > 0.01f;
 	}
 
-	static System.Collections.Generic.IEnumerable<UIButtonMessage> Buttons()
+	public static System.Collections.Generic.IEnumerable<UIButtonMessage> Buttons()
 	{
 		return Engine.AllObjects().Where(g => g.activeInHierarchy && Visible(g)).SelectMany(g => g.GetComponents<UIButtonMessage>()).Where(b => b.enabled);
 	}

@@ -94,6 +94,7 @@ public static class Scenes
 		gc.AddComponent<AudioSource>();
 		GameSetup game = Add<GameSetup>(gc);
 		game.enabled = false;
+		game.stadium = music; // the stadium sound is the music source in a match
 		foreach (Type t in new[] { typeof(Plays), typeof(HashIDs), typeof(SollaNexScript), typeof(TeamRosterScript),
 			typeof(AchievementManager), typeof(SceneFadeScript), typeof(UnityAdsManager) })
 			scripts.Add((MonoBehaviour)gc.AddComponent(t));

@@ -2,7 +2,8 @@
  * Stand-in for the Unity engine's camera and physics (UnityEngine: Camera, Physics, Rigidbody,
  * Collider, CapsuleCollider, SphereCollider, BoxCollider, Collision, RaycastHit). Rigidbodies move
  * by their velocity (and gravity) each physics tick; colliders are spheres or upright capsules
- * whose first overlap calls OnCollisionEnter on both objects. Raycasts test the same shapes.
+ * whose first overlap calls OnCollisionEnter on both objects; two player capsules that overlap are
+ * pushed apart. Raycasts test the same shapes.
  * The camera is a plain perspective camera for screen-to-world rays; nothing is drawn.
  */
 using System;
@@ -217,6 +218,7 @@ namespace UnityEngine
 					pa = a.CoreNearest(pb);
 					if ((pa - pb).magnitude > a.WorldRadius + b.WorldRadius) continue;
 					now.Add(key);
+					if (a is CapsuleCollider && b is CapsuleCollider && !a.isTrigger && !b.isTrigger) Separate(a, b, ra, rb);
 					if (touching.Contains(key)) continue;
 					Vector3 rel = (ra == null ? Vector3.zero : ra.velocity) - (rb == null ? Vector3.zero : rb.velocity);
 					Report(a, b, -rel);
@@ -224,6 +226,20 @@ namespace UnityEngine
 				}
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		/// <summary>Two standing capsules push each other apart on the ground, shared by their movable bodies.</summary>
+		static void Separate(Collider a, Collider b, Rigidbody ra, Rigidbody rb)
+		{
+			Vector3 d = b.transform.position - a.transform.position;
+			d.y = 0;
+			float overlap = a.WorldRadius + b.WorldRadius - d.magnitude;
+			if (overlap <= 0 || d.magnitude < 1e-5f) return;
+			bool ma = ra != null && !ra.isKinematic, mb = rb != null && !rb.isKinematic;
+			if (!ma && !mb) return;
+			Vector3 push = d.normalized * overlap / (ma && mb ? 2 : 1);
+			if (ma) a.transform.position -= push;
+			if (mb) b.transform.position += push;
 		}
 
 		static void Report(Collider self, Collider other, Vector3 rel)

@@ -12,6 +12,7 @@ static class Scene
 		Engine.Reset();
 		Physics.Reset();
 		Input.Clear();
+		UnityEngine.Random.source = new System.Random(1);
 		PlayerPrefs.path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		PlayerPrefs.Reload();
 		Application.quitRequested = false;

@@ -1,0 +1,127 @@
+/*
+ * Jobs 4-6: a match against the computer, coach mode and the match HUD, through the host's
+ * Title Screen, with the rules a play ends on.
+ */
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class MatchTests
+{
+	/// <summary>Plays on as a user would (calls the first play shown, snaps and kicks by touch) until done or the time is up.</summary>
+	static void PlayUntil(GameSetup game, Func<bool> done, float seconds, bool touch = true)
+	{
+		for (float t = 0; t < seconds && !done(); t += 1)
+		{
+			string[] buttons = Program.Buttons().Select(b => b.functionName).ToArray();
+			string formation = buttons.FirstOrDefault(b => b.StartsWith("SelectFormation"));
+			string other = buttons.FirstOrDefault(b => b == "SelectKickoff" || b == "StartSecondHalf");
+			if (other != null) Scene.Press(other);
+			else if (formation != null) Scene.Press(formation, "SelectPlay1");
+			else if (touch && game.userOnOffense && game.allowSnap && !game.playActive)
+				for (int i = 0; i < 2; i++) Program.Run("touch", "640", "600"); // snap, or the kick meter's two presses
+			Program.Run("release");
+			Scene.Run(1f);
+		}
+	}
+
+	/// <summary>From the start to the computer's first snap after the opening kickoff, with the ball in a runner's hands.</summary>
+	static GameSetup ComputerRunnerInPlay()
+	{
+		GameSetup game = Scene.StartMatch(0, 9);
+		PlayUntil(game, () => !game.userOnOffense && game.playActive && game.ballHolder != null && game.ballState == 1
+			&& game.ballHolder != game.curCompPlayers[5], 120);
+		Assert.True(game.ballHolder != null && !game.userOnOffense);
+		return game;
+	}
+
+	[Fact]
+	public void AMatchAgainstTheComputerPlaysThroughHalftimeToTheFinalScore()
+	{
+		GameSetup game = Scene.StartMatch(0, 9);
+		HUDScript hud = UnityEngine.Object.FindObjectOfType<HUDScript>();
+		bool halftime = false;
+		PlayUntil(game, () =>
+		{
+			// The clock is moved on to the last 20 seconds of each half, so the test stays short.
+			if (game.clockTimer < 280) game.clockTimer = 280;
+			halftime |= hud.halftimeBG.activeInHierarchy;
+			return hud.gameIsOver;
+		}, 400);
+		Assert.True(halftime);
+		Assert.True(hud.gameIsOver);
+		string screen = Program.Screenshot();
+		Assert.Contains("gameStats/uScore: " + game.userScore, screen);
+		Assert.Contains("gameStats/cScore: " + game.compScore, screen);
+		Assert.Contains("ShowQuickMatchTypes", Scene.Press("ExitGame"));
+	}
+
+	[Fact]
+	public void CoachModeRunsBothTeamsWhileTheUserOnlyCallsPlays()
+	{
+		GameSetup game = Scene.StartMatch(3, 4, "PlayAIVsAI");
+		Assert.Equal(CameraType.Coach, game.cameraScript.cameraType);
+		PlayUntil(game, () => game.down >= 2 || game.userScore + game.compScore > 0, 240, touch: false);
+		Assert.True(game.down >= 2 || game.userScore + game.compScore > 0);
+	}
+
+	[Fact]
+	public void HudSavesTheSoundAndAnnouncerSwitchesAndPausesInItsMenu()
+	{
+		GameSetup game = Scene.StartMatch(0, 9);
+		Scene.Press("SelectKickoff", "ShowMainMenu");
+		Assert.Equal(0f, Time.timeScale);
+		Scene.Press("ToggleSound", "ToggleAnnouncer");
+		Assert.Equal(0, PlayerPrefs.GetInt("SoundOn"));
+		Assert.Equal(0, PlayerPrefs.GetInt("AnnouncerOn"));
+		Scene.Press("ToggleSound", "HideMainMenu");
+		Assert.Equal(1, PlayerPrefs.GetInt("SoundOn"));
+		Assert.Equal(1f, Time.timeScale);
+		string screen = Scene.Press("ShowGameStats");
+		Assert.Contains("HUD/lblHomeScore: 0", screen);
+		Assert.Contains("HUD/downAndDist: 1st & 10", screen);
+		Assert.Contains("logo:arizona", screen);
+		Assert.Contains("gameStats/uScore: 0", screen);
+	}
+
+	[Fact]
+	public void ARunnerInTheEndZoneScoresSixAndOutOfBoundsEndsThePlay()
+	{
+		GameSetup game = ComputerRunnerInPlay();
+		game.ballHolder.transform.position = new Vector3(0, 0, 48.5f);
+		Scene.Run(3f);
+		Assert.Equal(6, game.compScore);
+		Assert.False(game.playActive);
+
+		game = ComputerRunnerInPlay();
+		game.ballHolder.transform.position = new Vector3(13f, 0, game.ballOn + 1);
+		Scene.Run(0.5f);
+		Assert.False(game.playActive);
+		Assert.Equal(0, game.compScore);
+	}
+
+	[Fact]
+	public void TenYardsGiveAFirstDownShortOfItTheNextDownAndBehindTheGoalASafety()
+	{
+		GameSetup game = ComputerRunnerInPlay();
+		float start = game.ballOn;
+		game.ballHolder.transform.position = new Vector3(0, 0, start + 5f);
+		game.endPlay(PlayEndType.Tackle);
+		Scene.Run(5f);
+		Assert.Contains("downAndDist: 1st & 10", Program.Screenshot());
+
+		game = ComputerRunnerInPlay();
+		game.ballHolder.transform.position = new Vector3(0, 0, game.ballOn + 1.2f);
+		game.endPlay(PlayEndType.Tackle);
+		Scene.Run(5f);
+		Assert.Contains("downAndDist: 2nd & ", Program.Screenshot());
+
+		game = ComputerRunnerInPlay();
+		game.ballHolder.transform.position = new Vector3(0, 0, -1f);
+		game.endPlay(PlayEndType.Tackle);
+		Scene.Run(3f);
+		Assert.Equal(2, game.userScore);
+	}
+}
