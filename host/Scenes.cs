@@ -194,33 +194,8 @@ public static class Scenes
 		Buttons(title, title.credits, "ShowMainMenu");
 		Buttons(title, title.rules, "ShowMainMenu");
 
-		TeamSelectionScript teams = Add<TeamSelectionScript>(teamSelect);
-		teams.diffBG = Panel("diffBG", teamSelect, 0, -1000);
-		teams.instructions = Label("instructions", teamSelect, "").GetComponent<UILabel>();
-		Buttons(teams, teams.diffBG, "SelectDifficulty1", "SelectDifficulty2", "SelectDifficulty3", "SelectDifficulty4", "HideDifficultySelect");
-		Buttons(teams, teamSelect, "FadeToTitleScreen");
-		OnTeamSelectStats[] views = new OnTeamSelectStats[2];
-		for (int side = 0; side < 2; side++)
-		{
-			GameObject view = Make("TeamScrollView" + (side + 1), teamSelect);
-			view.AddComponent<UIGrid>();
-			OnTeamSelectStats stats = views[side] = Add<OnTeamSelectStats>(view);
-			stats.selectingTeam = side + 1;
-			stats.startingIndex = side;
-			stats.centerOnChild = view.AddComponent<UICenterOnChild>();
-			stats.possibleCenterObjects = Teams.Select(t => Make(t, view)).ToList();
-			stats.teamSelection = teams;
-		}
-		views[0].otherScrollView = views[1];
-		views[1].otherScrollView = views[0];
-		GameObject start = Make("StartButton", teamSelect);
-		start.AddComponent<UIButton>();
-		start.AddComponent<BoxCollider>();
-		UIButtonMessage startMessage = start.AddComponent<UIButtonMessage>();
-		startMessage.target = teamSelect;
-		startMessage.functionName = "SetTeamChoice";
-		views[0].startButton = views[1].startButton = start;
-		for (int i = 0; i < 32; i++) Buttons(teams, teamSelect, "Hover" + i);
+		TeamSelectScreen(teamSelect, false);
+		TeamSelectScreen(seasonTeamSelect, true);
 
 		Add<SeasonSelectScript>(seasonSelect).enabled = false;
 		SeasonHomeScript home = Add<SeasonHomeScript>(seasonHome);
@@ -246,6 +221,7 @@ public static class Scenes
 
 		foreach (MonoBehaviour script in scripts.ToList()) Fill(script);
 		MatchScreen(game, hudScript, hud);
+		SeasonScreens(seasonSelect.GetComponent<SeasonSelectScript>(), home);
 	}
 
 	/// <summary>The match HUD: labels inside the panels that show them, panels closed until the
@@ -296,6 +272,67 @@ public static class Scenes
 		Buttons(plays, plays.audiblesBG, "HideAudibles");
 		plays.playsUIFrame.SetActive(false);
 		plays.playsBG.SetActive(false);
+	}
+
+	/// <summary>The three save slots side by side, each with its labels, logos, open and erase buttons;
+	/// the season home's standings, playoff and score panels with their buttons.</summary>
+	static void SeasonScreens(SeasonSelectScript select, SeasonHomeScript home)
+	{
+		GameObject[][] logos = { select.slot1Logos, select.slot2Logos, select.slot3Logos };
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject slot = Panel("Slot" + (i + 1), select.gameObject, -400 + 400 * i, 0);
+			foreach (Component c in new Component[] { select.weekTxt[i], select.recordTxt[i], select.diffTxt[i], select.emptySlotTxt[i] })
+				c.transform.SetParent(slot.transform, false);
+			select.emptySlotTxt[i].text = "EMPTY SLOT";
+			foreach (GameObject logo in logos[i].Concat(new[] { select.deleteBtn[i] })) { logo.transform.SetParent(slot.transform, false); logo.SetActive(false); }
+			Buttons(select, slot, "SelectSlot" + (i + 1));
+			Buttons(select, select.deleteBtn[i], "DeleteSlot" + (i + 1));
+		}
+		Buttons(select, select.gameObject, "FadeToTitleScreen");
+
+		foreach (UILabel[] column in new[] { home.teamRanksLbl, home.teamRecordsLbl, home.teamPlusMinusLbl, home.teamNamesLbl })
+			for (int i = 0; i < column.Length; i++) { column[i].transform.SetParent(home.standings.transform, false); column[i].transform.localPosition = new Vector3(0, -20 * i, 0); }
+		foreach (UILabel label in home.playoffNamesLbl) label.transform.SetParent(home.playoffMenu.transform, false);
+		foreach (UILabel label in new[] { home.userName, home.scoreMargin, home.statusText }) label.transform.SetParent(home.scoreSubmitWindow.transform, false);
+		home.scoreSubmitWindow.SetActive(false);
+		Buttons(home, home.gameObject, "ToggleSeasonStats", "SetCoachMode", "SetPlayerMode", "ShowScoreSubmit", "FadeToTitleScreen");
+		for (int i = 1; i <= 10; i++) Buttons(home, home.standings, "SortOn" + i);
+		Buttons(home, home.playGameBtn, "PlayWeek");
+		Buttons(home, home.scoreSubmitWindow, "SubmitScore", "CloseScoreSubmit");
+	}
+
+	/// <summary>A team picker: the 32 team buttons, two rating views, the start button and the difficulty panel.</summary>
+	static void TeamSelectScreen(GameObject panel, bool season)
+	{
+		TeamSelectionScript teams = Add<TeamSelectionScript>(panel);
+		teams.seasonMode = season;
+		teams.diffBG = Panel("diffBG", panel, 0, -1000);
+		teams.instructions = Label("instructions", panel, "").GetComponent<UILabel>();
+		Buttons(teams, teams.diffBG, "SelectDifficulty1", "SelectDifficulty2", "SelectDifficulty3", "SelectDifficulty4", "HideDifficultySelect");
+		Buttons(teams, panel, "FadeToTitleScreen");
+		OnTeamSelectStats[] views = new OnTeamSelectStats[2];
+		for (int side = 0; side < 2; side++)
+		{
+			GameObject view = Make("TeamScrollView" + (side + 1), panel);
+			view.AddComponent<UIGrid>();
+			OnTeamSelectStats stats = views[side] = Add<OnTeamSelectStats>(view);
+			stats.selectingTeam = side + 1;
+			stats.startingIndex = side;
+			stats.centerOnChild = view.AddComponent<UICenterOnChild>();
+			stats.possibleCenterObjects = Teams.Select(t => Make(t, view)).ToList();
+			stats.teamSelection = teams;
+		}
+		views[0].otherScrollView = views[1];
+		views[1].otherScrollView = views[0];
+		GameObject start = Make("StartButton", panel);
+		start.AddComponent<UIButton>();
+		start.AddComponent<BoxCollider>();
+		UIButtonMessage startMessage = start.AddComponent<UIButtonMessage>();
+		startMessage.target = panel;
+		startMessage.functionName = "SetTeamChoice";
+		views[0].startButton = views[1].startButton = start;
+		for (int i = 0; i < 32; i++) Buttons(teams, panel, "Hover" + i);
 	}
 
 	/// <summary>A button for each named method, sending to the script's object.</summary>

@@ -11,7 +11,7 @@ using Xunit;
 public class MatchTests
 {
 	/// <summary>Plays on as a user would (calls the first play shown, snaps and kicks by touch) until done or the time is up.</summary>
-	static void PlayUntil(GameSetup game, Func<bool> done, float seconds, bool touch = true)
+	internal static void PlayUntil(GameSetup game, Func<bool> done, float seconds, bool touch = true)
 	{
 		for (float t = 0; t < seconds && !done(); t += 1)
 		{
