@@ -24,6 +24,9 @@ public static class Program
 		// The game runs in its own folder, where its Resources/ and Uniforms/ data lie.
 		System.IO.Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 		Engine.sceneLoader = Scenes.Load;
+		// When the setting points the scores server at this machine, its stand-in runs there.
+		string scores;
+		using ScoresServer server = WWW.hosts.TryGetValue("scores.example", out scores) ? new ScoresServer(scores) : null;
 		Engine.LoadScene("Splash");
 		Console.WriteLine("Loaded scene: Splash. Type 'help' for commands.");
 		string line;

@@ -59,4 +59,41 @@ public class SeasonTests
 		for (int week = 0; week < 12; week++)
 			Assert.Equal(Enumerable.Range(0, 32), Enumerable.Range(0, 32).Select(i => (int)home.schedule[week, i]).OrderBy(t => t));
 	}
+
+	[Fact]
+	public void AScoreSubmissionReachesTheScoresServerAndAFailureShowsItsError()
+	{
+		SeasonHomeScript home = NewSeason(9);
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		string address = "127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		WWW.hosts["scores.example"] = address;
+		// Test only: the saved sign-in of a verified player, which no code here writes.
+		PlayerPrefs.SetString("verificationUser", "tester");
+		PlayerPrefs.SetString("verificationID", "T123");
+		try
+		{
+			using (ScoresServer server = new ScoresServer(address))
+			{
+				Assert.Contains("userName: tester", Scene.Press("ShowScoreSubmit"));
+				Program.Run("press", "SubmitScore");
+				WaitFor(() => home.statusText.text != "Submitting...Please Wait");
+				Assert.Equal("Success!", home.statusText.text);
+				Assert.Equal("9", server.scores.Single()["user_team"]);
+				Assert.Equal(1, PlayerPrefs.GetInt("s1-SubmittedScore"));
+			}
+			PlayerPrefs.SetInt("s1-SubmittedScore", 0);
+			Scene.Press("ShowScoreSubmit", "SubmitScore");
+			WaitFor(() => home.statusText.text != "Submitting...Please Wait");
+			Assert.NotEqual("Success!", home.statusText.text);
+			Assert.Contains("statusText: " + home.statusText.text, Program.Screenshot());
+		}
+		finally { WWW.hosts.Remove("scores.example"); }
+	}
+
+	static void WaitFor(System.Func<bool> done)
+	{
+		for (int i = 0; i < 100 && !done(); i++) { System.Threading.Thread.Sleep(50); Scene.Run(0.1f); }
+	}
 }
