@@ -92,6 +92,27 @@ public class SeasonTests
 		finally { WWW.hosts.Remove("scores.example"); }
 	}
 
+	[Fact]
+	public void AWinInTheLastWeekByALeaderStartsThePlayoffs()
+	{
+		SeasonHomeScript home = NewSeason(9);
+		// The slot as saved before week 12: Denver 11-0, every other team 5-6.
+		PlayerPrefs.SetInt("s1-Week", 12);
+		PlayerPrefs.SetString("s1-TeamRecords", string.Concat(Enumerable.Range(0, 32).Select(t => t == 9 ? "1100" : "0506")));
+		int slot = Enumerable.Range(0, 32).First(i => home.schedule[11, i] == 9);
+		// What the HUD hands on after the week's game, as ExitGame does.
+		PersistentData.pd.compTeamIndex = home.schedule[11, slot % 2 == 0 ? slot + 1 : slot - 1];
+		PersistentData.pd.userScore = 21;
+		PersistentData.pd.compScore = 7;
+		PersistentData.pd.simulateWeek = true;
+		Scene.Press("FadeToTitleScreen", "PlaySeasonMode", "SelectSlot1");
+		Assert.Equal(13, PlayerPrefs.GetInt("s1-Week"));
+		string bracket = PlayerPrefs.GetString("s1-PlayoffR1");
+		Assert.Equal(16, bracket.Length);
+		Assert.Contains("09", Enumerable.Range(0, 8).Select(i => bracket.Substring(i * 2, 2)));
+		Assert.Contains("PLAYOFF ROUND 1", Scene.Press("FadeToTitleScreen", "PlaySeasonMode"));
+	}
+
 	static void WaitFor(System.Func<bool> done)
 	{
 		for (int i = 0; i < 100 && !done(); i++) { System.Threading.Thread.Sleep(50); Scene.Run(0.1f); }
