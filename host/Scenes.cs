@@ -135,9 +135,9 @@ public static class Scenes
 			Rigidbody body = p.AddComponent<Rigidbody>();
 			body.useGravity = false; // players keep to the field; their scripts move them
 			body.freezeRotation = true;
-			CapsuleCollider body2 = p.AddComponent<CapsuleCollider>();
-			body2.center = new Vector3(0, 1, 0); // a player's capsule stands on the feet
-			body2.radius = 0.4f;
+			CapsuleCollider capsule = p.AddComponent<CapsuleCollider>();
+			capsule.center = new Vector3(0, 1, 0); // a player's capsule stands on the feet
+			capsule.radius = 0.4f;
 			p.AddComponent<AudioSource>();
 			p.AddComponent<Animator>();
 			PlayerAI ai = Add<PlayerAI>(p);

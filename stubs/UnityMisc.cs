@@ -155,8 +155,9 @@ namespace UnityEngine
 	/// players' animator asset: TackleType other than 0 is "Tackle"; ThrowBall held 0.3 s is
 	/// "QBThrowEnd"; an upright player in a kick play (PlayType 3-5) reaches "KickBallEnd" for one
 	/// tick 1 s after PlayActive; otherwise Speed above 0.1 is "Locomotion", else "Idle". Root
-	/// motion sets the rigidbody's ground velocity: forward at half of Speed times speed (units a second) in Locomotion when
-	/// not blocking, a lunge that slows by a tenth a tick in Tackle, still otherwise.
+	/// motion sets the rigidbody's ground velocity: forward at half of Speed times speed (units a
+	/// second) in Locomotion when not blocking, a lunge that slows by a tenth a tick in Tackle,
+	/// still otherwise.
 	/// </summary>
 	public class Animator : Behaviour
 	{
@@ -165,22 +166,22 @@ namespace UnityEngine
 		public float speed = 1f;
 		public int currentState;
 		float activeFor, throwFor;
+		static readonly int Tackle = StringToHash("Base Layer.Tackle"), ThrowEnd = StringToHash("Base Layer.QBThrowEnd"),
+			KickEnd = StringToHash("Base Layer.KickBallEnd"), Locomotion = StringToHash("Base Layer.Locomotion"), Idle = StringToHash("Base Layer.Idle");
 
 		internal void Step(float dt)
 		{
 			activeFor = GetBool("PlayActive") ? activeFor + dt : 0f;
 			throwFor = GetBool("ThrowBall") ? throwFor + dt : 0f;
 			int kind = GetInteger("PlayType");
-			if (GetInteger("TackleType") != 0) currentState = StringToHash("Base Layer.Tackle");
-			else if (throwFor >= 0.3f) currentState = StringToHash("Base Layer.QBThrowEnd");
-			else if (kind >= 3 && kind <= 5 && GetInteger("Stance") == 0 && activeFor >= 1f && activeFor < 1f + dt)
-				currentState = StringToHash("Base Layer.KickBallEnd");
-			else if (GetFloat("Speed") > 0.1f) currentState = StringToHash("Base Layer.Locomotion");
-			else currentState = StringToHash("Base Layer.Idle");
+			if (GetInteger("TackleType") != 0) currentState = Tackle;
+			else if (throwFor >= 0.3f) currentState = ThrowEnd;
+			else if (kind >= 3 && kind <= 5 && GetInteger("Stance") == 0 && activeFor >= 1f && activeFor < 1f + dt) currentState = KickEnd;
+			else currentState = GetFloat("Speed") > 0.1f ? Locomotion : Idle;
 			Rigidbody body = GetComponent<Rigidbody>();
 			if (body == null || body.isKinematic) return;
-			Vector3 move = currentState == StringToHash("Base Layer.Locomotion") && !GetBool("IsBlocking") ? transform.forward * (GetFloat("Speed") * speed * 0.5f) : Vector3.zero;
-			if (currentState == StringToHash("Base Layer.Tackle")) move = body.velocity * 0.9f;
+			Vector3 move = currentState == Locomotion && !GetBool("IsBlocking") ? transform.forward * (GetFloat("Speed") * speed * 0.5f) : Vector3.zero;
+			if (currentState == Tackle) move = body.velocity * 0.9f;
 			body.velocity = new Vector3(move.x, body.velocity.y, move.z);
 		}
 
