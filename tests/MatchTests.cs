@@ -11,7 +11,7 @@ using Xunit;
 public class MatchTests
 {
 	/// <summary>Plays on as a user would (calls the first play shown, snaps and kicks by touch) until done or the time is up.</summary>
-	internal static void PlayUntil(GameSetup game, Func<bool> done, float seconds, bool touch = true)
+	static void PlayUntil(GameSetup game, Func<bool> done, float seconds, bool touch = true)
 	{
 		for (float t = 0; t < seconds && !done(); t += 1)
 		{
@@ -25,6 +25,21 @@ public class MatchTests
 			Program.Run("release");
 			Scene.Run(1f);
 		}
+	}
+
+	/// <summary>Plays a match to its end, the clock moved on to the last 20 seconds of each half so a
+	/// test stays short; says whether halftime was shown on the way.</summary>
+	internal static bool PlayShortMatch(GameSetup game)
+	{
+		HUDScript hud = UnityEngine.Object.FindObjectOfType<HUDScript>();
+		bool halftime = false;
+		PlayUntil(game, () =>
+		{
+			if (game.clockTimer < 280) game.clockTimer = 280;
+			halftime |= hud.halftimeBG.activeInHierarchy;
+			return hud.gameIsOver;
+		}, 400);
+		return halftime;
 	}
 
 	/// <summary>From the start to the computer's first snap after the opening kickoff, with the ball in a runner's hands.</summary>
@@ -41,17 +56,8 @@ public class MatchTests
 	public void AMatchAgainstTheComputerPlaysThroughHalftimeToTheFinalScore()
 	{
 		GameSetup game = Scene.StartMatch(0, 9);
-		HUDScript hud = UnityEngine.Object.FindObjectOfType<HUDScript>();
-		bool halftime = false;
-		PlayUntil(game, () =>
-		{
-			// The clock is moved on to the last 20 seconds of each half, so the test stays short.
-			if (game.clockTimer < 280) game.clockTimer = 280;
-			halftime |= hud.halftimeBG.activeInHierarchy;
-			return hud.gameIsOver;
-		}, 400);
-		Assert.True(halftime);
-		Assert.True(hud.gameIsOver);
+		Assert.True(PlayShortMatch(game));
+		Assert.True(UnityEngine.Object.FindObjectOfType<HUDScript>().gameIsOver);
 		string screen = Program.Screenshot();
 		Assert.Contains("gameStats/uScore: " + game.userScore, screen);
 		Assert.Contains("gameStats/cScore: " + game.compScore, screen);

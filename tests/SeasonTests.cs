@@ -26,12 +26,7 @@ public class SeasonTests
 
 		Scene.Press("PlayWeek");
 		GameSetup game = UnityEngine.Object.FindObjectOfType<GameSetup>();
-		HUDScript hud = UnityEngine.Object.FindObjectOfType<HUDScript>();
-		MatchTests.PlayUntil(game, () =>
-		{
-			if (game.clockTimer < 280) game.clockTimer = 280; // the last 20 seconds of each half
-			return hud.gameIsOver;
-		}, 400);
+		MatchTests.PlayShortMatch(game);
 		bool won = game.userScore > game.compScore;
 		string screen = Scene.Press("ExitGame");
 		Assert.Contains("playWeekTxt: PLAY WEEK 2", screen);
