@@ -112,6 +112,11 @@ public static class Scenes
 		Add<UniformManager>(pool);
 		Add<TeamUniformSelector>(pool);
 
+		// The field with both end zones, on layer 9, where a touch's ray picks a pass target; its top is the ground.
+		GameObject field = Make("Field");
+		field.layer = 9;
+		field.transform.position = new Vector3(0, -0.5f, 24);
+		field.AddComponent<BoxCollider>().size = new Vector3(40, 1, 80);
 		GameObject ball = Make("Football");
 		ball.transform.position = new Vector3(0, 1, -40);
 		ball.AddComponent<Rigidbody>();
@@ -220,6 +225,12 @@ public static class Scenes
 		Add<ShowMessageScript>(Make("Message", hud));
 
 		foreach (MonoBehaviour script in scripts.ToList()) Fill(script);
+		foreach (PlayerAI ai in game.curUserScriptRef.Concat(game.curCompScriptRef))
+		{
+			// A player carries his hands at his sides, at hand height.
+			ai.rightHandFinger.localPosition = ai.rightHand.localPosition = new Vector3(0.3f, 1.1f, 0.2f);
+			ai.leftHandFinger.localPosition = new Vector3(-0.3f, 1.1f, 0.2f);
+		}
 		MatchScreen(game, hudScript, hud);
 		SeasonScreens(seasonSelect.GetComponent<SeasonSelectScript>(), home);
 	}

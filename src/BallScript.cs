@@ -1,6 +1,6 @@
 /*
  * The football. GameSetup moves it through a play with snapBall, tossBall, throwBall and kickBall;
- * in the air it flies under gravity, and the first player it touches while loose is handed it
+ * in the air it flies under gravity, and the first player still on his feet that it touches while loose is handed it
  * through GameSetup.setBallHolder, which applies the pickup rules.
  */
 using UnityEngine;
@@ -20,6 +20,7 @@ public class BallScript : MonoBehaviour
 	public float ballRotation;
 
 	private GameSetup mainScript;
+	private Transform tossTarget;
 
 	void Awake()
 	{
@@ -42,19 +43,27 @@ public class BallScript : MonoBehaviour
 		rigidbd.velocity = (receiver.trans.position + new Vector3(0, 1, 0) - trans.position).normalized * 15f;
 	}
 
+	/// <summary>The handoff or pitch is carried to the runner, following him until he has it.</summary>
 	public void tossBall(GameObject target)
 	{
 		toss = true;
+		tossTarget = target.transform;
 		Release(false);
-		Vector3 dest = target.transform.position;
+		TowardRunner();
+	}
+
+	void TowardRunner()
+	{
+		Vector3 dest = tossTarget.position;
 		rigidbd.velocity = new Vector3(dest.x - trans.position.x, 0, dest.z - trans.position.z).normalized * 10f;
 	}
 
-	/// <summary>A bullet pass is thrown harder; the ball lands on dest.</summary>
+	/// <summary>A bullet pass is thrown harder and flatter; the ball arcs over the line and comes down on dest.</summary>
 	public void throwBall(Vector3 dest, float dist, bool bulletPass)
 	{
 		passVelocity = (bulletPass ? 25f : 18f) + dist / 5f;
-		Launch(dest, Mathf.Max(0.3f, dist / passVelocity));
+		float apex = bulletPass ? 0.5f + dist * 0.15f : 1f + dist * 0.3f;
+		Launch(dest, Mathf.Sqrt(8f * apex / -Physics.gravity.y));
 		Vector3 dir = dest - trans.position;
 		ballRotation = (Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg + 360f) % 360f;
 	}
@@ -90,9 +99,13 @@ public class BallScript : MonoBehaviour
 		rigidbd.detectCollisions = true;
 	}
 
-	/// <summary>The ground stops the fall and slows the roll.</summary>
+	/// <summary>A toss keeps after its runner; the ground stops the fall and slows the roll.</summary>
 	void FixedUpdate()
 	{
+		if (toss && trans.parent == null)
+		{
+			TowardRunner();
+		}
 		if (trans.parent == null && trans.position.y < ballCollider.radius && rigidbd.velocity.y <= 0)
 		{
 			trans.position = new Vector3(trans.position.x, ballCollider.radius, trans.position.z);
@@ -103,7 +116,7 @@ public class BallScript : MonoBehaviour
 	void OnCollisionEnter(Collision collisionInfo)
 	{
 		PlayerAI player = collisionInfo.gameObject.GetComponent<PlayerAI>();
-		if (player != null && trans.parent == null && mainScript.playActive)
+		if (player != null && !player.isTackled && trans.parent == null && mainScript.playActive)
 		{
 			mainScript.setBallHolder(collisionInfo.gameObject, player.onUserTeam);
 		}

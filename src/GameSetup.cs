@@ -454,7 +454,7 @@ public class GameSetup : MonoBehaviour {
     /// kickOff marks that the current selection came from the kickoff menus, so setPlay swaps which
     /// control layout it shows. snapTouch holds off touch throws until 0.15 s after a return snap.
     /// </summary>
-    bool kickOff = false, snapTouch;
+    bool kickOff = false, snapTouch = true;
 
     public static GameSetup self;
 
@@ -931,6 +931,7 @@ public class GameSetup : MonoBehaviour {
 
     public void ShowMessage(string m)
     {
+        showMessageScript.ShowMessage(m);
     }
 
 	/// <summary>

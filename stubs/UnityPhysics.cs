@@ -3,7 +3,7 @@
  * Collider, CapsuleCollider, SphereCollider, BoxCollider, Collision, RaycastHit). Rigidbodies move
  * by their velocity (and gravity) each physics tick; colliders are spheres or upright capsules
  * whose first overlap calls OnCollisionEnter on both objects; two player capsules that overlap are
- * pushed apart. Raycasts test the same shapes.
+ * pushed apart. Raycasts test the same shapes, and boxes as boxes.
  * The camera is a plain perspective camera for screen-to-world rays; nothing is drawn.
  */
 using System;
@@ -179,6 +179,7 @@ namespace UnityEngine
 		/// <summary>Marches along the ray to the first point within the collider's shape.</summary>
 		static bool RayHits(Ray ray, Collider c, out float dist)
 		{
+			if (c is BoxCollider box) return RayHitsBox(ray, box, out dist);
 			Vector3 centre = c.CoreNearest(ray.origin);
 			float r = c.WorldRadius, along = Vector3.Dot(centre - ray.origin, ray.direction);
 			Vector3 closest = ray.GetPoint(Math.Max(0, along));
@@ -188,6 +189,23 @@ namespace UnityEngine
 			if (off > r) return false;
 			dist = Math.Max(0, along - (float)Math.Sqrt(r * r - off * off));
 			return true;
+		}
+
+		/// <summary>Slab test against the box in its own (unrotated, unscaled) frame.</summary>
+		static bool RayHitsBox(Ray ray, BoxCollider box, out float dist)
+		{
+			Vector3 o = box.transform.InverseTransformPoint(ray.origin) - box.center, d = box.transform.InverseTransformDirection(ray.direction);
+			float near = 0, far = float.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+			{
+				float half = box.size[i] / 2;
+				if (Math.Abs(d[i]) < 1e-6f) { if (Math.Abs(o[i]) > half) { dist = 0; return false; } continue; }
+				float t1 = (-half - o[i]) / d[i], t2 = (half - o[i]) / d[i];
+				near = Math.Max(near, Math.Min(t1, t2));
+				far = Math.Min(far, Math.Max(t1, t2));
+			}
+			dist = near;
+			return near <= far;
 		}
 
 		/// <summary>One physics tick: move rigidbodies, then report each new touching pair.</summary>
