@@ -130,4 +130,52 @@ public class MatchTests
 		Scene.Run(3f);
 		Assert.Equal(2, game.userScore);
 	}
+
+	/// <summary>The user's pass plays until one is caught: after the snap, a touch on the field
+	/// where the most open receiver downfield is heading throws there.</summary>
+	[Fact]
+	public void AUsersTouchOnTheFieldThrowsThereAndAnOpenReceiverCatchesIt()
+	{
+		GameSetup game = Scene.StartMatch(0, 9);
+		for (int play = 0; play < 15 && game.qbComp == 0; play++)
+		{
+			PlayUntil(game, () => game.userOnOffense && Program.Buttons().Any(b => b.functionName == "SelectFormation3"), 120);
+			Scene.Press("SelectFormation3", "SelectPlay3");
+			if (game.playType != PlayType.Pass) continue; // the kickoff's own menu
+			Program.Run("touch", "640", "600");
+			Program.Run("release");
+			Scene.Run(1.5f);
+			if (game.ballHolder != game.curUserPlayers[5]) continue;
+			PlayerAI open = game.curUserScriptRef.Skip(6).Where(r => r.trans.position.z > game.ballOn + 2)
+				.OrderByDescending(r => game.curCompScriptRef.Min(d => Vector3.Distance(d.trans.position, r.trans.position))).FirstOrDefault();
+			if (open == null) continue;
+			Vector3 spot = Camera.main.WorldToScreenPoint(open.trans.position + open.trans.forward * 2);
+			Program.Run("touch", ((int)spot.x).ToString(), ((int)spot.y).ToString());
+			Program.Run("release");
+			Assert.True(game.throwStarted || game.ballState == 2);
+			for (float t = 0; t < 30 && (game.playActive || !game.allowSnap); t += 0.5f) Scene.Run(0.5f);
+		}
+		Assert.True(game.qbComp > 0);
+		Assert.DoesNotContain("gameStats/uPassingYards: 0", Scene.Press("ShowGameStats"));
+		Assert.True(game.receptions.Sum() > 0);
+	}
+
+	/// <summary>A runner who fumbles on every other tackle: the message shows as a label, the loose
+	/// ball is recovered and the play ends.</summary>
+	[Fact]
+	public void ARecoveredFumbleEndsItsPlay()
+	{
+		for (int attempt = 0; attempt < 6; attempt++)
+		{
+			GameSetup game = ComputerRunnerInPlay();
+			game.ballHolderScript.fumbling = 2;
+			for (float t = 0; t < 20 && game.playActive && !game.fumbleOcc; t += 1f / 30) Scene.Run(1f / 30);
+			if (!game.fumbleOcc) continue;
+			Assert.Contains("Text: FUMBLE", Program.Screenshot());
+			for (float t = 0; t < 40 && game.playActive; t += 0.5f) Scene.Run(0.5f);
+			Assert.False(game.playActive);
+			return;
+		}
+		Assert.Fail("no fumble in six runs");
+	}
 }
