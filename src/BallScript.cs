@@ -1,7 +1,7 @@
 /*
  * The football. GameSetup moves it through a play with snapBall, tossBall, throwBall and kickBall;
- * in the air it flies under gravity, and the first player still on his feet that it touches while loose is handed it
- * through GameSetup.setBallHolder, which applies the pickup rules.
+ * in the air it flies under gravity, and the first player still on his feet that it touches while
+ * loose is handed it through GameSetup.setBallHolder, which applies the pickup rules.
  */
 using UnityEngine;
 
