@@ -62,11 +62,11 @@ public class KickControlScript
             if (dir == 1)
             {
                 // Unity reports eulerAngles.z in the range 0 to 360. Going below zero wraps to
-                // near 360, so the left limit of -43 shows up as 317, and the 300 floor keeps
+                // near 360, so the left limit of -43 shows up as 317, and the 180 floor keeps
                 // small positive angles from matching.
                 float zPos = (aimBar.transform.eulerAngles.z - (aimSpeed * Time.deltaTime));
                 aimBar.transform.eulerAngles = new Vector3(0f, 0f, zPos);
-                if (zPos <= 317 && zPos > 300)
+                if (zPos <= 317 && zPos > 180)
                 {
                     dir = 2;
                     aimBar.transform.eulerAngles = new Vector3(0.0f, 0.0f, 317f);
@@ -76,9 +76,9 @@ public class KickControlScript
             {
                 float zPos = (aimBar.transform.eulerAngles.z + (aimSpeed * Time.deltaTime));
                 aimBar.transform.eulerAngles = new Vector3(0f, 0f, zPos);
-                // The upper bound of 50 keeps this test from firing on wrapped readings near 360
-                // while the bar is still on the left side.
-                if (zPos >= 43f && zPos < 50)
+                // The upper bound of 180 keeps this test from firing on wrapped readings near 360
+                // while the bar is still on the left side, and still catches a fast swing.
+                if (zPos >= 43f && zPos < 180)
                 {
                     dir = 1;
                     aimBar.transform.eulerAngles = new Vector3(0.0f, 0.0f, 43f);

@@ -17,8 +17,8 @@ public class PlaySelection : MonoBehaviour {
     public bool hidHud = true;
 
     /// <summary>
-    /// Index of the graphic last shown, from 0 to 8. showPlaysUI compares it with 8 so that flip
-    /// buttons stay hidden during a kickoff.
+    /// Index of the graphic last shown, from 0 to 8. showPlaysUI compares it with 7 so that flip
+    /// buttons stay hidden for special teams and a kickoff.
     /// </summary>
     public int currentFormation;
 
@@ -104,7 +104,8 @@ public class PlaySelection : MonoBehaviour {
         NGUITools.SetActive(audiblesBG, false);
         NGUITools.SetActive(audiblesBtn, true);
         audible = false;
-        ShowFlipBtns();
+        if (offPlayHeader.activeInHierarchy && currentFormation < 7)
+            ShowFlipBtns();
     }
 	
     public void ShowFlipBtns()
@@ -541,7 +542,7 @@ public class PlaySelection : MonoBehaviour {
         if (offPlayHeader.activeInHierarchy)
         {
             HideDefensivePlays();
-            if (currentFormation != 8)
+            if (currentFormation < 7)
                 ShowFlipBtns();
         }
         else if (defPlayHeader.activeInHierarchy)
