@@ -474,6 +474,10 @@ public class SeasonHomeScript : MonoBehaviour {
 						axisBowlWinner = (short) PersistentData.pd.userTeamIndex;
 					}
 				} else {
+					if (PersistentData.pd.seasonWeek == 15) {
+						PlayerPrefs.SetInt ("s" + PersistentData.pd.saveSlot + "-PlayoffR4",PersistentData.pd.compTeamIndex);
+						axisBowlWinner = (short) PersistentData.pd.compTeamIndex;
+					}
 					PlayerPrefs.SetString ("s" + PersistentData.pd.saveSlot + "-SeasonState","Lost In Playoffs");
 					PlayerPrefs.Save();
 					PersistentData.pd.seasonWeek = 16;
@@ -482,11 +486,6 @@ public class SeasonHomeScript : MonoBehaviour {
 					playWeekTxt.text = string.Empty;
 					matchupTxt.text = string.Empty;
 					playGameBtn.transform.localPosition = new Vector3(0.0f,2000.0f,0.0f);
-					
-					if (PersistentData.pd.seasonWeek == 15) {
-						PlayerPrefs.SetInt ("s" + PersistentData.pd.saveSlot + "-PlayoffR4",PersistentData.pd.compTeamIndex);
-						axisBowlWinner = (short) PersistentData.pd.compTeamIndex;
-					}
 				}
 		}
 		
@@ -882,7 +881,7 @@ public class SeasonHomeScript : MonoBehaviour {
 		short homeTO = (short) Random.Range(0,Mathf.Clamp(2 + awayTHT + awayTHS - homeTHP - homeTQB,3,6));
 		short awayTO = (short) Random.Range(0,Mathf.Clamp(2 + homeTHT + homeTHS - awayTHP - awayTQB,3,6));
 		
-		short homeSacks = (short) (Random.Range(0,(awayTHT + awayTHS + 2) / 2));
+		short homeSacks = (short) (Random.Range(0,(homeTHT + homeTHS + 2) / 2));
 		short awaySacks = (short) (Random.Range(0,(awayTHT + awayTHS + 2) / 2));
 		
 		int homeScore = homePassYards + homeRushYards + (awayTO * Random.Range(50,100)) + (homeSacks * 10) + (homeTDT * 15);

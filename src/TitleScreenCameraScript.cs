@@ -25,7 +25,7 @@ public class TitleScreenCameraScript : MonoBehaviour {
 	}
 	
 	void Update () {
-		Vector3 center = (sunrise.position + sunset.position) * .05F;
+		Vector3 center = (sunrise.position + sunset.position) * .5F;
 		center -= new Vector3(0, 1, 0);
 		
 		Vector3 riseRelCenter = sunrise.position - center;
