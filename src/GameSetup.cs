@@ -632,8 +632,8 @@ public class GameSetup : MonoBehaviour {
 
         // addScore writes scores through these aliases rather than through the home and away
         // labels directly.
-        lblUserScore = lblHomeScore;
-        lblCompScore = lblAwayScore;
+        lblUserScore = userIsHomeTeam ? lblHomeScore : lblAwayScore;
+        lblCompScore = userIsHomeTeam ? lblAwayScore : lblHomeScore;
 
 		setFirstDown();
 		setYardline();
@@ -891,7 +891,7 @@ public class GameSetup : MonoBehaviour {
             {
                 // The P2 branch draws from the computer's timeouts and icons, because P2 controls
                 // the computer's team.
-                timeoutCalled = true;
+                timeoutCalledP2 = true;
                 compTimeouts--;
                 runClock = false;
 
@@ -972,7 +972,7 @@ public class GameSetup : MonoBehaviour {
 
         if (PersistentData.pd.gameType == GameType.QuickMatch && PersistentData.pd.quickMatchType == QuickMatchType.SinglePlayer)
         {
-            playsSelection.init();
+            playsSelectionP2.init();
             playsSelectionP2.SetToDefense();
             playsSelectionP2.ForceKickReturnPlays();
             playsSelectionP2.showPlaysUI();
@@ -1496,11 +1496,12 @@ public class GameSetup : MonoBehaviour {
 		else
 		{
 			//cycle when on def
-			if(!userOnOffense && allowCycle)
+			if(!userOnOffense && allowCycle && userPlayerIndex != -1)
 			{
 				// Between plays on defense, a touch on the right half of the screen steps forward
 				// through the cycle order and a touch on the left half steps backward, using the
-				// same order as ChangePlayer.
+				// same order as ChangePlayer. With no player controlled (coach mode, a kickoff)
+				// there is nothing to cycle.
 				foreach(Touch t in Input.touches)
 				{		
 					int layerMask = 1 << 5;
@@ -1950,13 +1951,14 @@ public class GameSetup : MonoBehaviour {
                 // A pass that has dropped to 0.35 or lower, or a ball past 19 units from centre or
                 // beyond z 59 in any state, ends the play as incomplete.
                 ballScript.PlayBallSound(0);
-                ballState = 4;
-                ballAnim.SetInteger("BallState", ballState);
 
                 if (!runningPat && ballState == 2)
                 {
                     announcerScript.PlayIncomplete();
                 }
+
+                ballState = 4;
+                ballAnim.SetInteger("BallState", ballState);
 
                 endPlay(PlayEndType.Incomplete);
             }
@@ -2709,8 +2711,8 @@ public class GameSetup : MonoBehaviour {
 		
 		// Consecutive plays weigh ten times as much as totals. Two straight runs out of 5 total
 		// runs, against 3 passes, give 25 against 3, which predicts a run.
-		int runs = compConseqRunPlays*10 + compTotalRunPlays;
-		int passes = compConseqPassPlays*10 + compTotalPassPlays;
+		int runs = conseqRunPlays*10 + totalRunPlays;
+		int passes = conseqPassPlays*10 + totalPassPlays;
 		
 		bool run;
 		
@@ -2938,10 +2940,10 @@ public class GameSetup : MonoBehaviour {
 		
 		float distToFirst = firstDown - ballOn;
 		
-		int runs = conseqRunPlays*10 + totalRunPlays;
+		int runs = compConseqRunPlays*10 + compTotalRunPlays;
 		// Passes weigh 15 per consecutive pass, plus 5 added below. With no runs and one pass,
 		// passes are 21 against 0 runs.
-		int passes = conseqPassPlays*15 + totalPassPlays;
+		int passes = compConseqPassPlays*15 + compTotalPassPlays;
 
         passes += 5;
 
@@ -3181,7 +3183,7 @@ public class GameSetup : MonoBehaviour {
                 else if (play == plays.spc_kickoffMid || play == plays.spc_kickoffRight)
                 {
                     //choose a kickoff return play
-                    if (UnityEngine.Random.Range(0, 1) == 0)
+                    if (UnityEngine.Random.Range(0, 2) == 0)
                     {
                         defPlay = plays.dspc_kickRetMid;
                     }
@@ -3213,7 +3215,7 @@ public class GameSetup : MonoBehaviour {
                         play = plays.spc_onsideKick;
                         onsideKick = true;
                     }
-                    else if (UnityEngine.Random.Range(0, 1) == 0)
+                    else if (UnityEngine.Random.Range(0, 2) == 0)
                     {
                         announcerScript.PlayKickoffSelection();
 
@@ -3789,7 +3791,7 @@ public class GameSetup : MonoBehaviour {
 
                 if (playType == PlayType.FG)
                 {
-                    float fgangle = userDifficulty / 20;
+                    float fgangle = userDifficulty / 20f;
                     kickDir = UnityEngine.Random.Range(-2f - fgangle, 2f + fgangle);
                 }
                 else
@@ -4156,7 +4158,7 @@ public class GameSetup : MonoBehaviour {
         }
 		
 		//face player correct direction
-		Quaternion rotate = Quaternion.LookRotation(target, Vector3.up);
+		Quaternion rotate = Quaternion.LookRotation(target - ballHolderScript.trans.position, Vector3.up);
 
 		ballHolderScript.rigidbd.MoveRotation(rotate);
 
@@ -4367,8 +4369,8 @@ public class GameSetup : MonoBehaviour {
 			
 			curCompScriptRef[5].circleRend.enabled = false;
 			
-			curUserScriptRef[5].blockType = 1;
-			curUserScriptRef[5].caughtAnim = false;
+			curCompScriptRef[5].blockType = 1;
+			curCompScriptRef[5].caughtAnim = false;
 		}
 		
 		anim2.SetLayerWeight(1, 1);
@@ -4439,7 +4441,7 @@ public class GameSetup : MonoBehaviour {
 					
 					for(int j = 0; j < 11; j++)
 					{
-						if(!curUserScriptRef[j].isBlocking)
+						if(!possibleCoverage[j].isBlocking)
 						{
 							float dist = Vector3.Distance(qb[i].trans.position, possibleCoverage[j].trans.position);
 							
@@ -4490,7 +4492,7 @@ public class GameSetup : MonoBehaviour {
 						
 						for(int j = 0; j < 11; j++)
 						{
-							if(!curUserScriptRef[j].isBlocking)
+							if(!possibleCoverage[j].isBlocking)
 							{
 								float dist = Vector3.Distance(newDir, possibleCoverage[j].trans.position);
 								
@@ -4551,7 +4553,7 @@ public class GameSetup : MonoBehaviour {
 							
 							ballHolderAnim.SetBool(hash.throwBallBool, true);
 							
-							ballHolderScript.trans.rotation = Quaternion.LookRotation(passDestination);
+							ballHolderScript.trans.rotation = Quaternion.LookRotation(passDestination - ballHolderScript.trans.position);
 							
 							compReceiver = i;
 							
