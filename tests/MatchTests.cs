@@ -42,10 +42,10 @@ public class MatchTests
 		return halftime;
 	}
 
-	/// <summary>From the start to the computer's first snap after the opening kickoff, with the ball in a runner's hands.</summary>
-	static GameSetup ComputerRunnerInPlay()
+	/// <summary>From the start (or the given match's start) to the computer's first snap after the opening kickoff, with the ball in a runner's hands.</summary>
+	internal static GameSetup ComputerRunnerInPlay(GameSetup game = null)
 	{
-		GameSetup game = Scene.StartMatch(0, 9);
+		game = game ?? Scene.StartMatch(0, 9);
 		PlayUntil(game, () => !game.userOnOffense && game.playActive && game.ballHolder != null && game.ballState == 1
 			&& game.ballHolder != game.curCompPlayers[5], 120);
 		Assert.True(game.ballHolder != null && !game.userOnOffense);
@@ -71,6 +71,16 @@ public class MatchTests
 		Assert.Equal(CameraType.Coach, game.cameraScript.cameraType);
 		PlayUntil(game, () => game.down >= 2 || game.userScore + game.compScore > 0, 240, touch: false);
 		Assert.True(game.down >= 2 || game.userScore + game.compScore > 0);
+		// Touches on the field after the defense is called, before the snap, take control of no player.
+		PlayUntil(game, () => !game.userOnOffense && Program.Buttons().Any(b => b.functionName == "SelectFormation9"), 240, touch: false);
+		Program.Run("press", "SelectFormation9");
+		Program.Run("press", "SelectPlay1");
+		foreach (string x in new[] { "1000", "200" })
+		{
+			Program.Run("touch", x, "600");
+			Program.Run("release");
+			Assert.Null(game.userPlayer);
+		}
 	}
 
 	[Fact]
@@ -109,6 +119,20 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void AComputerHandoffTurnsItsOwnQuarterbackIntoABlocker()
+	{
+		for (int attempt = 0; attempt < 6; attempt++)
+		{
+			GameSetup game = ComputerRunnerInPlay();
+			if (game.playType != PlayType.Run) continue;
+			Assert.Equal(1, game.curCompScriptRef[5].blockType);
+			Assert.NotEqual(1, game.curUserScriptRef[5].blockType);
+			return;
+		}
+		Assert.Fail("no handoff in six runs");
+	}
+
+	[Fact]
 	public void TenYardsGiveAFirstDownShortOfItTheNextDownAndBehindTheGoalASafety()
 	{
 		GameSetup game = ComputerRunnerInPlay();
@@ -129,6 +153,41 @@ public class MatchTests
 		game.endPlay(PlayEndType.Tackle);
 		Scene.Run(3f);
 		Assert.Equal(2, game.userScore);
+	}
+
+	/// <summary>The kick meter's aim bar turns back at its limits, even when a slow frame steps past them.</summary>
+	[Fact]
+	public void TheKickAimSwingsWithinItsLimits()
+	{
+		GameSetup game = Scene.StartMatch(0, 9);
+		Scene.Press("SelectKickoff", "SelectPlay1");
+		Program.Run("touch", "640", "600");
+		Program.Run("release");
+		Assert.Equal(2, game.kickScript.getKickState());
+		for (int frame = 0; frame < 40; frame++)
+		{
+			Engine.Frame(0.2f);
+			Assert.InRange(game.kickScript.getKickAngle(), -43f, 43f);
+		}
+	}
+
+	/// <summary>Mirroring is offered for the normal offensive formations only: not for special
+	/// teams on fourth down, nor on defense once the audibles close.</summary>
+	[Fact]
+	public void FlipButtonsShowOnlyForANormalOffensiveFormation()
+	{
+		GameSetup game = Scene.StartMatch(0, 9);
+		Scene.Press("SelectKickoff");
+		PlaySelection plays = game.playsSelection;
+		plays.SetToOffense();
+		plays.showPlaysUI();
+		Assert.All(plays.flipBtns, b => Assert.True(b.activeSelf));
+		plays.ForceOffFormation(7);
+		plays.showPlaysUI();
+		Assert.All(plays.flipBtns, b => Assert.False(b.activeSelf));
+		plays.SetToDefense();
+		plays.HideAudibles();
+		Assert.All(plays.flipBtns, b => Assert.False(b.activeSelf));
 	}
 
 	/// <summary>The user's pass plays until one is caught: after the snap, a touch on the field

@@ -108,6 +108,39 @@ public class SeasonTests
 		Assert.Contains("PLAYOFF ROUND 1", Scene.Press("FadeToTitleScreen", "PlaySeasonMode"));
 	}
 
+	[Fact]
+	public void ALossInTheAxisBowlMakesTheOpponentChampion()
+	{
+		NewSeason(9);
+		PlayerPrefs.SetInt("s1-Week", 15);
+		PlayerPrefs.SetString("s1-PlayoffR1", "0901020304050607");
+		PlayerPrefs.SetString("s1-PlayoffR2", "09010203");
+		PlayerPrefs.SetString("s1-PlayoffR3", "0901");
+		PersistentData.pd.compTeamIndex = 1;
+		PersistentData.pd.userScore = 7;
+		PersistentData.pd.compScore = 21;
+		PersistentData.pd.simulateWeek = true;
+		Assert.Contains("LOST IN THE", Scene.Press("FadeToTitleScreen", "PlaySeasonMode", "SelectSlot1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("s1-PlayoffR4"));
+	}
+
+	/// <summary>Week 5's pairs are fixed: Denver plays away at Arizona, and the scoreboard shows
+	/// each side's points under its own label.</summary>
+	[Fact]
+	public void AnAwayGameShowsTheUsersPointsUnderTheAwayScore()
+	{
+		NewSeason(9);
+		PlayerPrefs.SetInt("s1-Week", 5);
+		Scene.Press("FadeToTitleScreen", "PlaySeasonMode", "SelectSlot1", "PlayWeek");
+		GameSetup game = MatchTests.ComputerRunnerInPlay(UnityEngine.Object.FindObjectOfType<GameSetup>());
+		Assert.False(game.userIsHomeTeam);
+		game.ballHolder.transform.position = new Vector3(0, 0, 48.5f);
+		Scene.Run(3f);
+		string screen = Program.Screenshot();
+		Assert.Contains("HUD/lblHomeScore: 6", screen);
+		Assert.Contains("HUD/lblAwayScore: 0", screen);
+	}
+
 	static void WaitFor(System.Func<bool> done)
 	{
 		for (int i = 0; i < 100 && !done(); i++) { System.Threading.Thread.Sleep(50); Scene.Run(0.1f); }
