@@ -717,9 +717,9 @@ public class GameSetup : MonoBehaviour {
         string[,] teamNames = teamRosterScript.GetTeamNames(userTeamIndex);
         short[] colors = teamRosterScript.GetTeamColors(userTeamIndex);
 
-        float r = colors[0] / (float)255f;
-        float g = colors[1] / (float)255f;
-        float b = colors[2] / (float)255f;
+        float r = colors[0] / 255f;
+        float g = colors[1] / 255f;
+        float b = colors[2] / 255f;
 		//create team attribute instance and set variables
 		userTeamAtt = new TeamAttributes();
         for (int i = 1; i < 31; i++)
@@ -768,9 +768,9 @@ public class GameSetup : MonoBehaviour {
         string[,] teamNames = teamRosterScript.GetTeamNames(compTeamIndex);
         short[] colors = teamRosterScript.GetTeamColors(compTeamIndex);
 
-        float r = colors[0] / (float)255f;
-        float g = colors[1] / (float)255f;
-        float b = colors[2] / (float)255f;
+        float r = colors[0] / 255f;
+        float g = colors[1] / 255f;
+        float b = colors[2] / 255f;
 		//create team attribute instance and set variables
 		compTeamAtt = new TeamAttributes();
         for (int i = 1; i < 31; i++)
@@ -2361,7 +2361,7 @@ public class GameSetup : MonoBehaviour {
             {
                 if (ballHolder != null || playType == PlayType.Punt || playType == PlayType.Kickoff)
                 {
-                    float doubleCheckTempPos = ballOn;
+                    float previousBallOn = ballOn;
                     // The spot uses forward progress. A carrier who went out of bounds returns to
                     // tempBallPos, the z saved in endPlay. On a normal play the spot is the
                     // further of the ball's z and tempBallPos, and after a turnover the lesser,
@@ -2386,16 +2386,16 @@ public class GameSetup : MonoBehaviour {
                     {
                         if (playType == PlayType.Run || playType == PlayType.Pass)
                         {
-                            float temp = ballOn;
+                            float gainEndZ = ballOn;
 
                             if (playEndType == PlayEndType.Touchdown)
                             {
-                                temp = 48f;
+                                gainEndZ = 48f;
                             }
 
                             // Yards are the spot change scaled by 50 over 24. From 16.8 to 21.6
                             // gives 4.8 / 24 × 50 = 10 yards. A touchdown counts to z 48.
-                            int playYards = Mathf.RoundToInt((temp - doubleCheckTempPos) / 24f * 50f);
+                            int playYards = Mathf.RoundToInt((gainEndZ - previousBallOn) / 24f * 50f);
 
                             if (playYards > 35)
                             {
@@ -2745,16 +2745,16 @@ public class GameSetup : MonoBehaviour {
 			}
 		}
 		
-		// This local playType shadows the field and only picks a bucket. In the 1 to 4.9 distance
+		// bucketRoll only picks a bucket. In the 1 to 4.9 distance
 		// range, for example, 0 gives short, 1 gives long and 2 to 5 give mid defenses.
-		int playType = UnityEngine.Random.Range(0, 6);
+		int bucketRoll = UnityEngine.Random.Range(0, 6);
 
         // Under 1 unit to go, or inside z 45 near the goal line, goal-line defense is chosen 4
         // times in 6.
         if (distToFirst < 1 || ballOn >= 45)
         {
             //get defensive plays
-            if (playType <= 1)
+            if (bucketRoll <= 1)
             {
                 if (run)
                 {
@@ -2773,11 +2773,11 @@ public class GameSetup : MonoBehaviour {
         }
         else if (distToFirst < 2.4f)
 		{
-			if(playType == 0)
+			if(bucketRoll == 0)
 			{
 				defPlaySection = plays.def_goal;
 			}
-			else if(playType == 1)
+			else if(bucketRoll == 1)
 			{
 				if(run)
 				{
@@ -2804,7 +2804,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		else if(distToFirst < 4.9f)
 		{
-			if(playType == 0)
+			if(bucketRoll == 0)
 			{
 				if(run)
 				{
@@ -2816,7 +2816,7 @@ public class GameSetup : MonoBehaviour {
 					defPlaySection = plays.def_shortPass;
 				}
 			}
-			else if(playType == 1)
+			else if(bucketRoll == 1)
 			{
 				defPlaySection = plays.def_long;
 			}
@@ -2835,7 +2835,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		else if(distToFirst < 12)
 		{
-			if(playType == 0)
+			if(bucketRoll == 0)
 			{
 				if(run)
 				{
@@ -2847,7 +2847,7 @@ public class GameSetup : MonoBehaviour {
 					defPlaySection = plays.def_midPass;
 				}
 			}
-			else if(playType == 1)
+			else if(bucketRoll == 1)
 			{
 				defPlaySection = plays.def_prevent;
 			}
@@ -2858,7 +2858,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		else
 		{
-			if(playType == 0)
+			if(bucketRoll == 0)
 			{
 				defPlaySection = plays.def_long;
 			}
@@ -2884,30 +2884,30 @@ public class GameSetup : MonoBehaviour {
 		// the computer trails.
 		int userDif = userScore - compScore;
 
-        int clockStop = gameLength - Mathf.CeilToInt(clockTimer);
+        int secondsLeft = gameLength - Mathf.CeilToInt(clockTimer);
         // Integer division makes minutes whole: 119 seconds left gives 1.
-        float minutes = (clockStop / 60) % 60;
+        float minutes = (secondsLeft / 60) % 60;
 		
 		if(runningPat)
 		{
 			//check for 2pt conditions first
-			bool check = false;
+			bool goForTwo = false;
 			
 			// On a try, the computer goes for two when trailing by 2 or 9, or by 5, 12 or 13 in
 			// the last two minutes of the second half; otherwise it kicks.
 			if(userDif == 2 || userDif == 9)
 			{
-				check = true;
+				goForTwo = true;
 			}
 			else if(quarter == 2 && minutes < 2)
 			{
 				if(userDif == 5 || userDif == 12 || userDif == 13)
 				{
-					check = true;
+					goForTwo = true;
 				}
 			}
 			
-			if(!check)
+			if(!goForTwo)
 			{
 				return plays.spc_fieldGoal;
 			}
@@ -2977,7 +2977,7 @@ public class GameSetup : MonoBehaviour {
 			}
 		}
 
-		int playType = UnityEngine.Random.Range(0, 6);
+		int bucketRoll = UnityEngine.Random.Range(0, 6);
 
         // Long plays are forced when the computer trails by more than 14, or trails at all in the
         // last two minutes of the second half.
@@ -2988,7 +2988,7 @@ public class GameSetup : MonoBehaviour {
 		else if(distToFirst < 1 || ballOn >= 45)
 		{
 			//get offensive plays
-			if(playType <= 1)
+			if(bucketRoll <= 1)
 			{				
 				if(run)
 				{
@@ -3007,11 +3007,11 @@ public class GameSetup : MonoBehaviour {
 		}
 		else if(distToFirst < 2.4f)
 		{
-			if(playType == 0)
+			if(bucketRoll == 0)
 			{
 				offPlaysSection = plays.off_goal;
 			}
-			else if(playType == 1)
+			else if(bucketRoll == 1)
 			{
 				if(run)
 				{
@@ -3038,7 +3038,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		else if(distToFirst < 4.9f)
 		{
-			if(playType == 0)
+			if(bucketRoll == 0)
 			{
 				if(run)
 				{
@@ -3050,7 +3050,7 @@ public class GameSetup : MonoBehaviour {
 					offPlaysSection = plays.off_shortPass;
 				}
 			}
-			else if(playType == 1)
+			else if(bucketRoll == 1)
 			{
 				offPlaysSection = plays.off_long;
 			}
@@ -3069,7 +3069,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		else if(distToFirst < 12)
 		{
-			if(playType == 0)
+			if(bucketRoll == 0)
 			{
 				if(run)
 				{
@@ -3081,7 +3081,7 @@ public class GameSetup : MonoBehaviour {
 					offPlaysSection = plays.off_midPass;
 				}
 			}
-			else if(playType == 1)
+			else if(bucketRoll == 1)
 			{
 				offPlaysSection = plays.off_bomb;
 			}
@@ -3092,7 +3092,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		else
 		{
-			if(playType == 0)
+			if(bucketRoll == 0)
 			{
 				offPlaysSection = plays.off_long;
 			}
@@ -3205,8 +3205,8 @@ public class GameSetup : MonoBehaviour {
                     // When the computer kicks off, trailing, in the last minute of the second
                     // half, it tries an onside kick.
                     int user_dif = userScore - compScore;
-                    int clockStop = gameLength - Mathf.CeilToInt(clockTimer);
-                    float minutes = (clockStop / 60) % 60;
+                    int secondsLeft = gameLength - Mathf.CeilToInt(clockTimer);
+                    float minutes = (secondsLeft / 60) % 60;
 
                     onsideKick = false;
 
@@ -3740,16 +3740,16 @@ public class GameSetup : MonoBehaviour {
 		ballAnim.SetInteger("BallState", ballState);
 		ballThrown = true;
 
-        List<PlayerAI> kicker;
+        List<PlayerAI> kickingTeam;
         if (userOnOffense)
         {
-            kicker = curUserScriptRef;
+            kickingTeam = curUserScriptRef;
 
             setUserPlayer(-1);
         }
         else
         {
-            kicker = curCompScriptRef;
+            kickingTeam = curCompScriptRef;
         }
 
         // Meter angle is divided by 3 and offset by the hash to give the landing x.
@@ -3759,8 +3759,8 @@ public class GameSetup : MonoBehaviour {
         if (userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.CoachMode)
         {
             //player is on offense - use kick meter and skill for kicking strength
-            power = kicker[6].getKickingPower();
-            kicker[5].getAnimator().SetBool(hash.hasBallBool, false);
+            power = kickingTeam[6].getKickingPower();
+            kickingTeam[5].getAnimator().SetBool(hash.hasBallBool, false);
 
             // Human kicks average the rating with the meter's power, so a perfect meter cannot
             // fully cover a weak kicker.
@@ -3768,8 +3768,8 @@ public class GameSetup : MonoBehaviour {
         }
         else
         {
-            power = kicker[6].getKickingPower();
-            kicker[5].getAnimator().SetBool(hash.hasBallBool, false);
+            power = kickingTeam[6].getKickingPower();
+            kickingTeam[5].getAnimator().SetBool(hash.hasBallBool, false);
 
             if (PersistentData.pd.quickMatchType == QuickMatchType.SinglePlayer)
             {
@@ -3785,9 +3785,9 @@ public class GameSetup : MonoBehaviour {
                 playerTxtP2.text = string.Empty;
 
                 //higher difficulty lowers the minimum power
-                int comp_hasBall = UnityEngine.Random.Range(90 - userDifficulty, 99);
+                int powerRoll = UnityEngine.Random.Range(90 - userDifficulty, 99);
 
-                power = (power + comp_hasBall) / 2f;
+                power = (power + powerRoll) / 2f;
 
                 if (playType == PlayType.FG)
                 {
@@ -4417,9 +4417,9 @@ public class GameSetup : MonoBehaviour {
 		
 		// The required separation shrinks over the play. At playTimer 100 the release term is 2.5
 		// - 1.5 = 1.0; from about tick 167 it is 0.
-		float playTimerPointFive = playTimer * 0.015f;
+		float scaledPlayTimer = playTimer * 0.015f;
 
-        float releaseTimeFormula = 2.5f - playTimerPointFive;
+        float releaseTimeFormula = 2.5f - scaledPlayTimer;
 
         if (releaseTimeFormula < 0)
         {
@@ -4437,7 +4437,7 @@ public class GameSetup : MonoBehaviour {
 			{
 				if(Mathf.Abs(qb[i].trans.position.x - ballOnHash) > 4.5f)
 				{
-					float candidate = 100;
+					float closestDist = 100;
 					
 					for(int j = 0; j < 11; j++)
 					{
@@ -4453,29 +4453,29 @@ public class GameSetup : MonoBehaviour {
 								dist *= 1.5f;
 							}
 
-							if(dist < candidate)
+							if(dist < closestDist)
 							{
-								candidate = dist;
+								closestDist = dist;
 							}
 
 						}
 					}
 					
 					//check the closest dist for defender
-					if(candidate > recievingCond) 
+					if(closestDist > recievingCond) 
 					{
 						float distToPos = Vector3.Distance(ballHolderScript.trans.position, qb[i].trans.position);		
-						float minFactor = distToPos * 0.6f;
+						float leadDist = distToPos * 0.6f;
 						
 						// The lead is 60% of the QB-to-receiver distance, or a fixed 1 for a
 						// receiver still behind the line.
 						if(qb[i].trans.position.z < ballOn)
 						{
-							minFactor = 1;
+							leadDist = 1;
 						}
 						
 						//lead the receiver
-						Vector3 newDir = qb[i].trans.position + qb[i].trans.forward * minFactor;
+						Vector3 newDir = qb[i].trans.position + qb[i].trans.forward * leadDist;
 						
 						// Lead points past z 52.5 are pulled back to the end line at the current
 						// pass x.
@@ -4648,8 +4648,8 @@ public class GameSetup : MonoBehaviour {
 		}
 		
 		//time of play
-		int clockStop = gameLength - Mathf.CeilToInt(clockTimer);
-		float minutes = (clockStop / 60) % 60;
+		int secondsLeft = gameLength - Mathf.CeilToInt(clockTimer);
+		float minutes = (secondsLeft / 60) % 60;
 		
 		passCircle.SetActive(false);
 		
@@ -4950,33 +4950,33 @@ public class GameSetup : MonoBehaviour {
             // the user picks a defense. Header entry 4 selects the text.
             savedOffPlay = getOffPlay();
             
-            int play_type = savedOffPlay[0][4];
+            int formation = savedOffPlay[0][4];
 
-            if (play_type == 0 || play_type == 1)
+            if (formation == 0 || formation == 1)
             {
                 hudScript.SetFormationText("OFFENSE: 3WR, 1RB, 1TE");
             }
-            else if (play_type == 2)
+            else if (formation == 2)
             {
                 hudScript.SetFormationText("OFFENSE: 5WR");
             }
-            else if (play_type == 3 || play_type == 4)
+            else if (formation == 3 || formation == 4)
             {
                 hudScript.SetFormationText("OFFENSE: 2WR, 2RB, 1TE");
             }
-            else if (play_type == 5)
+            else if (formation == 5)
             {
                 hudScript.SetFormationText("OFFENSE: 4WR, 1RB");
             }
-            else if (play_type == 6)
+            else if (formation == 6)
             {
                 hudScript.SetFormationText("OFFENSE: 1WR, 2RB, 2TE");
             }
-            else if (play_type == 7)
+            else if (formation == 7)
             {
                 hudScript.SetFormationText("OFFENSE: PUNT");
             }
-            else if (play_type == 8)
+            else if (formation == 8)
             {
                 hudScript.SetFormationText("OFFENSE: FIELD GOAL");
             }
@@ -5317,16 +5317,16 @@ public class GameSetup : MonoBehaviour {
         }
 
         int best_run_postion = 0;
-        int best_run_option = -1000; 
+        int best_run_score = -1000; 
 
         for (int i = minSearch; i <= maxSearch; i++)
         {
             // Score = 5 - distance + run length. From cell 16, a run of 3 at cells 18 to 20 scores
             // 6 at cell 18, beating a blocked cell 16 at 5.
-            int function = triggerRadius - Mathf.Abs(userPosFound - i) + holesFound[i];
-            if (function > best_run_option)
+            int score = triggerRadius - Mathf.Abs(userPosFound - i) + holesFound[i];
+            if (score > best_run_score)
             {
-                best_run_option = function;
+                best_run_score = score;
                 best_run_postion = i;
             }
         }
@@ -5847,8 +5847,7 @@ public class GameSetup : MonoBehaviour {
 	/// </summary>
 	public void setBallHolder(GameObject go, bool onUserTeam)
 	{
-		int playa = getPlayerIndex(go);
-		setBallHolder(playa, onUserTeam);
+		setBallHolder(getPlayerIndex(go), onUserTeam);
 	}
 	
 	/// <summary>
@@ -5859,9 +5858,7 @@ public class GameSetup : MonoBehaviour {
 	{
 		for(int i = 0; i < 11; i++)
 		{
-			GameObject t = curUserPlayers[i];
-			
-			if(t == go)
+			if(curUserPlayers[i] == go)
 			{
 				return i;
 			}
@@ -5869,9 +5866,7 @@ public class GameSetup : MonoBehaviour {
 		
 		for(int j = 0; j < 11; j++)
 		{
-			GameObject j_player = curCompPlayers[j];
-			
-			if(j_player == go)
+			if(curCompPlayers[j] == go)
 			{
 				return j;
 			}
@@ -5946,17 +5941,17 @@ public class GameSetup : MonoBehaviour {
 			anim.SetFloat(hash.speedFloat, 0.0f);
 		}
 		
-		float speedProb = 0;
+		float speedPenalty = 0;
 
         // Defenders start slow after the snap and recover over 50 ticks. At tick 25 the penalty is
         // 0.15.
         if (!userOnOffense && playActive && playTimer < 50)
         {
-            speedProb = ((50 - playTimer) / 50f) * 0.3f;
+            speedPenalty = ((50 - playTimer) / 50f) * 0.3f;
         }
 		
 		//cap maximum speed
-        anim.speed = Mathf.Min(userPlayerSpeed - speedProb, 1.015f);
+        anim.speed = Mathf.Min(userPlayerSpeed - speedPenalty, 1.015f);
 	}
 
     /// <summary>
@@ -5982,11 +5977,11 @@ public class GameSetup : MonoBehaviour {
             animP2.SetFloat(hash.speedFloat, 0.0f);
         }
 
-        float speedProb = 0;
+        float speedPenalty = 0;
 
         if (userOnOffense && playActive && playTimer < 50)
         {
-            speedProb = ((50 - playTimer) / 50f) * 0.35f;
+            speedPenalty = ((50 - playTimer) / 50f) * 0.35f;
         }
 
         if (!userOnOffense && userSprintP2 && userPlayerScriptP2.sprint > 0)
@@ -5998,12 +5993,12 @@ public class GameSetup : MonoBehaviour {
             }
             else
             {
-                animP2.speed = userPlayerSpeedP2 - speedProb;
+                animP2.speed = userPlayerSpeedP2 - speedPenalty;
             }
         }
         else
         {
-            animP2.speed = userPlayerSpeedP2 - speedProb;
+            animP2.speed = userPlayerSpeedP2 - speedPenalty;
         }
     }
 	
