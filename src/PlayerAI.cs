@@ -281,7 +281,7 @@ public class PlayerAI : MonoBehaviour
 		else if(onUserTeam && mainScript.userOnOffense)
 		{
 			//offense
-			animAdj -= (float)mainScript.samePlayCounter * 0.02f;
+			animAdj -= mainScript.samePlayCounter * 0.02f;
 		}
 		
 		// Limit Punter from running too quickly
@@ -624,9 +624,9 @@ public class PlayerAI : MonoBehaviour
 					// defType 2: with no receiver in the zone, return to and settle at homePos
 					// facing the ball; otherwise chase the receiver at that index in the opposing
 					// list.
-					int transfer = findRecInZone();
+					int recIndex = findRecInZone();
 					
-					if(transfer == -1)
+					if(recIndex == -1)
 					{
 						if(Vector3.Distance(trans.position, homePos) < 0.2f)
 						{
@@ -644,11 +644,11 @@ public class PlayerAI : MonoBehaviour
 					}
 					else if(onUserTeam)
 					{
-						target = mainScript.curCompScriptRef[transfer].trans.position;
+						target = mainScript.curCompScriptRef[recIndex].trans.position;
 					}
 					else
 					{
-						target = mainScript.curUserScriptRef[transfer].trans.position;
+						target = mainScript.curUserScriptRef[recIndex].trans.position;
 					}
 				}
 				else if(defType == 3)
@@ -984,8 +984,8 @@ public class PlayerAI : MonoBehaviour
 	/// </summary>
 	private int findRecInZone()
 	{
-		int transVal = -1;
-		float transDist = 10000;
+		int recIndex = -1;
+		float recDist = 10000;
 		
 		List<PlayerAI> sList;
 		if(onUserTeam)
@@ -1004,23 +1004,23 @@ public class PlayerAI : MonoBehaviour
 			{
 			
 				float dist = Vector3.Distance(sList[i].trans.position, trans.position);
-				if(dist < transDist)
+				if(dist < recDist)
 				{
-					if(transVal != -1)
+					if(recIndex != -1)
 					{
-						if(sList[i].trans.position.z <= sList[transVal].trans.position.z && position == "DB")
+						if(sList[i].trans.position.z <= sList[recIndex].trans.position.z && position == "DB")
 						{
 							continue;
 						}
 					}
 				
-					transVal = i;
-					transDist = dist;
+					recIndex = i;
+					recDist = dist;
 				}
 			}
 		}
 		
-		return transVal;
+		return recIndex;
 	}
 
 	/// <summary>
@@ -1052,13 +1052,13 @@ public class PlayerAI : MonoBehaviour
 				// p[1] indexes the offensive player to cover; p[2] is the defender index
 				// registered on that player as coveringPlayerScript, so that player's route can
 				// stun it.
-				coverageOn = mainScript.curUserScriptRef[(int)p[1]].trans;
-				mainScript.curUserScriptRef[(int)p[1]].coveringPlayerScript = mainScript.curCompScriptRef[(int)p[2]];
+				coverageOn = mainScript.curUserScriptRef[p[1]].trans;
+				mainScript.curUserScriptRef[p[1]].coveringPlayerScript = mainScript.curCompScriptRef[p[2]];
 			}
 			else
 			{
-				coverageOn = mainScript.curCompScriptRef[(int)p[1]].trans;
-				mainScript.curCompScriptRef[(int)p[1]].coveringPlayerScript = mainScript.curUserScriptRef[(int)p[2]];
+				coverageOn = mainScript.curCompScriptRef[p[1]].trans;
+				mainScript.curCompScriptRef[p[1]].coveringPlayerScript = mainScript.curUserScriptRef[p[2]];
 			}
 		}
 		else if(defType == 2)
@@ -1281,9 +1281,9 @@ public class PlayerAI : MonoBehaviour
 			}
 
 			// In a turnover, v comes only from this 0.2 test, and the path code below is skipped.
-			float m = Vector3.Distance(trans.position, target);
+			float distToTarget = Vector3.Distance(trans.position, target);
 			
-			if(m > 0.2f)
+			if(distToTarget > 0.2f)
 			{
 				v = 1;
 			}
@@ -1838,7 +1838,7 @@ public class PlayerAI : MonoBehaviour
 			// samePlayCounter) plus 10 to 19 here, 10 to 14 for the other side.
 			if(mainScript.playTimer < 200)
 			{
-				runningPlayADJ = mainScript.difficulty * (3 - mainScript.samePlayCounter) + UnityEngine.Random.Range(10, 20);
+				runningPlayADJ = mainScript.difficulty * (3 - mainScript.samePlayCounter) + Random.Range(10, 20);
 			}
 		}
 		else
@@ -1846,7 +1846,7 @@ public class PlayerAI : MonoBehaviour
 			blkSkill += 14 - mainScript.difficulty;
 			if(mainScript.playTimer < 200)
 			{
-				runningPlayADJ = UnityEngine.Random.Range(10, 15);
+				runningPlayADJ = Random.Range(10, 15);
 			}
 		}
 
@@ -1859,29 +1859,29 @@ public class PlayerAI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Returns true with a val percent chance: the larger of tackleBreak / 6 and 2.5 times the gap,
+	/// Returns true with a breakChance percent chance: the larger of tackleBreak / 6 and 2.5 times the gap,
 	/// minus difficulty and 4 per repeat for a user-team tackler, or plus difficulty - 7 and the
 	/// score gap over 1.5 otherwise. For 80 against 60, a user tackler at difficulty 5 with no
-	/// repeats gives 45%; a val of 0 or below never breaks.
+	/// repeats gives 45%; a breakChance of 0 or below never breaks.
 	/// </summary>
 	bool breakTackle(int tackleBreak, int tackle)
 	{
-		int val;
+		int breakChance;
 		
 		if(onUserTeam)
-			val = (int)Mathf.Max(tackleBreak / 6f, ((tackleBreak - tackle) * 2.5f)) - mainScript.difficulty - (mainScript.samePlayCounter*4);
+			breakChance = (int)Mathf.Max(tackleBreak / 6f, ((tackleBreak - tackle) * 2.5f)) - mainScript.difficulty - (mainScript.samePlayCounter*4);
 		else
-			val = (int)Mathf.Max(tackleBreak / 6f, ((tackleBreak - tackle) * 2.5f)) + (mainScript.difficulty - 7);
+			breakChance = (int)Mathf.Max(tackleBreak / 6f, ((tackleBreak - tackle) * 2.5f)) + (mainScript.difficulty - 7);
 
 		
 		if(!onUserTeam)
 		{
-			val += (int)((float)(mainScript.compScore-mainScript.userScore) / 1.5f);
+			breakChance += (int)((mainScript.compScore-mainScript.userScore) / 1.5f);
 		}
 
 		
 		
-		return Random.Range(0, 100) < val;
+		return Random.Range(0, 100) < breakChance;
 	}
 
 	/// <summary>
@@ -1921,9 +1921,9 @@ public class PlayerAI : MonoBehaviour
 			}
 		}
 		
-		int val = Random.Range(0, fum);
+		int roll = Random.Range(0, fum);
 		
-		return val == 1;
+		return roll == 1;
 	}
 	
 	/// <summary>
@@ -1965,9 +1965,9 @@ public class PlayerAI : MonoBehaviour
 				trans.position = target;
 			}
 			
-			float f = trans.rotation.eulerAngles.y;
-			float xSpeed = axisScript.GetXSlope(f) * 0.462f;
-			float zSpeed = axisScript.GetZSlope(f) * 0.284f;
+			float yaw = trans.rotation.eulerAngles.y;
+			float xSpeed = axisScript.GetXSlope(yaw) * 0.462f;
+			float zSpeed = axisScript.GetZSlope(yaw) * 0.284f;
 			
 			shiftPos = new Vector3(trans.position.x + xSpeed, 0, trans.position.z + zSpeed);
 		}
