@@ -611,14 +611,14 @@ public class HUDScript : MonoBehaviour
 		}
 		qbAtt.text = mainScript.qbAtt.ToString();
 		qbComps.text = mainScript.qbComp.ToString();
-		int b = 0;
+		int accuracy = 0;
 		// With no attempts, accuracy stays 0%, which avoids dividing by zero. For example, 6
 		// completions in 10 attempts gives 60%.
 		if (mainScript.qbAtt > 0)
 		{
-			b = Mathf.RoundToInt((float)mainScript.qbComp / (float)mainScript.qbAtt * 100f);
+			accuracy = Mathf.RoundToInt((float)mainScript.qbComp / (float)mainScript.qbAtt * 100f);
 		}
-		qbAccur.text = b + "%";
+		qbAccur.text = accuracy + "%";
 		qbYards.text = mainScript.uPassYards.ToString();
 		qbTDs.text = mainScript.qbTDs.ToString();
 		qbInts.text = mainScript.qbInts.ToString();
@@ -627,11 +627,11 @@ public class HUDScript : MonoBehaviour
 		// multiplied by 100 and divided by 6, so the result runs from 0 to about 158. Example: 10
 		// attempts, 6 completions, 80 yards, 1 TD and 0 INT give terms of 1.5, 1.25, 2 and 2.375,
 		// for a total of 7.125 and a rating of 119.
-		float qb = mainScript.qbAtt;
-		float val = 0f;
-		if (qb > 0)
+		float attempts = mainScript.qbAtt;
+		float rating = 0f;
+		if (attempts > 0)
 		{
-			float percComp = (mainScript.qbComp / qb) - 0.3f;
+			float percComp = (mainScript.qbComp / attempts) - 0.3f;
 			percComp /= 0.2f;
 			if (percComp > 2.375f)
 			{
@@ -641,7 +641,7 @@ public class HUDScript : MonoBehaviour
 			{
 				percComp = 0f;
 			}
-			float avgYards = (mainScript.uPassYards / qb) - 3f;
+			float avgYards = (mainScript.uPassYards / attempts) - 3f;
 			avgYards /= 4f;
 			if (avgYards > 2.375f)
 			{
@@ -651,7 +651,7 @@ public class HUDScript : MonoBehaviour
 			{
 				avgYards = 0f;
 			}
-			float td = (mainScript.qbTDs / qb) / 0.05f;
+			float td = (mainScript.qbTDs / attempts) / 0.05f;
 			if (td > 2.375f)
 			{
 				td = 2.375f;
@@ -662,7 +662,7 @@ public class HUDScript : MonoBehaviour
 			}
 			// Fewer interceptions give a larger term. An interception rate of 9.5% or more clamps
 			// the term to 0.
-			float intRate = (0.095f - (mainScript.qbInts / qb));
+			float intRate = (0.095f - (mainScript.qbInts / attempts));
 			intRate /= 0.04f;
 			if (intRate > 2.375f)
 			{
@@ -672,10 +672,10 @@ public class HUDScript : MonoBehaviour
 			{
 				intRate = 0f;
 			}
-			val = (percComp + avgYards + td + intRate) * 100f;
-			val /= 6f;
+			rating = (percComp + avgYards + td + intRate) * 100f;
+			rating /= 6f;
 		}
-		qbRating.text = Mathf.RoundToInt(val).ToString();
+		qbRating.text = Mathf.RoundToInt(rating).ToString();
 		for (int i = 0; i < 14; i++)
 		{
 			tackles[i].text = mainScript.tackles[i].ToString();
@@ -702,20 +702,20 @@ public class HUDScript : MonoBehaviour
 		}
 		qbAtt.text = mainScript.qbAttP2.ToString();
 		qbComps.text = mainScript.qbCompP2.ToString();
-		int b = 0;
+		int accuracy = 0;
 		if (mainScript.qbAttP2 > 0)
 		{
-			b = Mathf.RoundToInt((float)mainScript.qbCompP2 / (float)mainScript.qbAttP2 * 100f);
+			accuracy = Mathf.RoundToInt((float)mainScript.qbCompP2 / (float)mainScript.qbAttP2 * 100f);
 		}
-		qbAccur.text = b + "%";
+		qbAccur.text = accuracy + "%";
 		qbYards.text = mainScript.cPassYards.ToString();
 		qbTDs.text = mainScript.qbTDsP2.ToString();
 		qbInts.text = mainScript.qbIntsP2.ToString();
-		float qb = mainScript.qbAttP2;
-		float val = 0f;
-		if (qb > 0)
+		float attempts = mainScript.qbAttP2;
+		float rating = 0f;
+		if (attempts > 0)
 		{
-			float percComp = (mainScript.qbCompP2 / qb) - 0.3f;
+			float percComp = (mainScript.qbCompP2 / attempts) - 0.3f;
 			percComp /= 0.2f;
 			if (percComp > 2.375f)
 			{
@@ -725,7 +725,7 @@ public class HUDScript : MonoBehaviour
 			{
 				percComp = 0f;
 			}
-			float avgYards = (mainScript.cPassYards / qb) - 3f;
+			float avgYards = (mainScript.cPassYards / attempts) - 3f;
 			avgYards /= 4f;
 			if (avgYards > 2.375f)
 			{
@@ -735,7 +735,7 @@ public class HUDScript : MonoBehaviour
 			{
 				avgYards = 0f;
 			}
-			float td = (mainScript.qbTDsP2 / qb) / 0.05f;
+			float td = (mainScript.qbTDsP2 / attempts) / 0.05f;
 			if (td > 2.375f)
 			{
 				td = 2.375f;
@@ -744,7 +744,7 @@ public class HUDScript : MonoBehaviour
 			{
 				td = 0f;
 			}
-			float intRate = (0.095f - (mainScript.qbIntsP2 / qb));
+			float intRate = (0.095f - (mainScript.qbIntsP2 / attempts));
 			intRate /= 0.04f;
 			if (intRate > 2.375f)
 			{
@@ -754,10 +754,10 @@ public class HUDScript : MonoBehaviour
 			{
 				intRate = 0f;
 			}
-			val = (percComp + avgYards + td + intRate) * 100f;
-			val /= 6f;
+			rating = (percComp + avgYards + td + intRate) * 100f;
+			rating /= 6f;
 		}
-		qbRating.text = Mathf.RoundToInt(val).ToString();
+		qbRating.text = Mathf.RoundToInt(rating).ToString();
 		for (int i = 0; i < 14; i++)
 		{
 			tackles[i].text = mainScript.tacklesP2[i].ToString();

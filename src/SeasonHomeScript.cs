@@ -407,8 +407,8 @@ public class SeasonHomeScript : MonoBehaviour {
 				short homeTeamIndex = schedule[PersistentData.pd.seasonWeek - 1,i];
 				short awayTeamIndex = schedule[PersistentData.pd.seasonWeek - 1,i + 1];
 				if (homeTeamIndex != PersistentData.pd.userTeamIndex && homeTeamIndex != PersistentData.pd.compTeamIndex) {
-					bool homeTeamWon = SimulateGame(awayTeamIndex,homeTeamIndex);
-					if (!homeTeamWon) {
+					bool awayTeamWon = SimulateGame(awayTeamIndex,homeTeamIndex);
+					if (!awayTeamWon) {
 						teamRecords[homeTeamIndex * 2] = (short) (teamRecords[homeTeamIndex * 2] + 1);
 						teamRecords[awayTeamIndex * 2 + 1] = (short) (teamRecords[awayTeamIndex * 2 + 1] + 1);
 					} else {
@@ -446,8 +446,8 @@ public class SeasonHomeScript : MonoBehaviour {
 							short homeTeamIndex = playoffR1[i];
 							short awayTeamIndex = playoffR1[i + 1];
 							if (homeTeamIndex != PersistentData.pd.userTeamIndex && homeTeamIndex != PersistentData.pd.compTeamIndex) {
-								bool homeTeamWon = SimulateGame(awayTeamIndex,homeTeamIndex);
-								if (!homeTeamWon) {
+								bool awayTeamWon = SimulateGame(awayTeamIndex,homeTeamIndex);
+								if (!awayTeamWon) {
 									playoffR2[i/2] = homeTeamIndex;
 								} else {
 									playoffR2[i/2] = awayTeamIndex;
@@ -461,8 +461,8 @@ public class SeasonHomeScript : MonoBehaviour {
 							short homeTeamIndex = playoffR2[i];
 							short awayTeamIndex = playoffR2[i + 1];
 							if (homeTeamIndex != PersistentData.pd.userTeamIndex && homeTeamIndex != PersistentData.pd.compTeamIndex) {
-								bool homeTeamWon = SimulateGame(awayTeamIndex,homeTeamIndex);
-								if (!homeTeamWon) {
+								bool awayTeamWon = SimulateGame(awayTeamIndex,homeTeamIndex);
+								if (!awayTeamWon) {
 									playoffR3[i/2] = homeTeamIndex;
 								} else {
 									playoffR3[i/2] = awayTeamIndex;
@@ -517,13 +517,13 @@ public class SeasonHomeScript : MonoBehaviour {
 			
 			string save = string.Empty;
 			for (int i = 0; i < 32 * 2; i = i + 2) {
-				int record = teamRecords[i];
+				int wins = teamRecords[i];
 				int losses = teamRecords[i + 1];
 				
-				if (record < 10)
-					save += "0" + record;
+				if (wins < 10)
+					save += "0" + wins;
 				else
-					save += record;
+					save += wins;
 				
 				if (losses < 10)
 					save += "0" + losses;

@@ -304,7 +304,7 @@ public class TeamSelectionScript : MonoBehaviour {
 	/// </summary>
 	public void SetSchedule()
 	{
-		int[,] x = new int[,] { { 11, 27, 19, 1, 17, 28, 7, 24, 14, 23, 22, 21, 6, 2, 3, 5, 31, 12, 30, 15, 18, 16, 4, 29, 26, 8, 13, 9, 20, 10, 25, 0 },
+		int[,] schedule = new int[,] { { 11, 27, 19, 1, 17, 28, 7, 24, 14, 23, 22, 21, 6, 2, 3, 5, 31, 12, 30, 15, 18, 16, 4, 29, 26, 8, 13, 9, 20, 10, 25, 0 },
 			{24, 2, 16, 3, 14, 31, 8, 30, 0, 20, 18, 17, 19, 7, 1, 6, 10, 4, 28, 29, 27, 25, 12, 22, 21, 11, 15, 9, 5, 26, 23, 13 },
 			{29, 1, 25, 3, 8, 28, 31, 23, 12, 20, 17, 19, 30, 6, 2, 7, 11, 10, 13, 14, 22, 18, 26, 0, 9, 27, 15, 16, 24, 4, 5, 21}, 
 			{20, 31, 11, 5, 3, 12, 30, 13, 4, 2, 10, 21, 29, 24, 16, 22, 14, 25, 1, 17, 23, 26, 19, 8, 18, 15, 6, 28, 7, 0, 9, 27 }, 
@@ -322,12 +322,12 @@ public class TeamSelectionScript : MonoBehaviour {
 		// likely.
 		for(int j = 0; j < 4; j++){
 			for(int i = 0; i < 32; i++){
-				int temp = x[j,i];
+				int temp = schedule[j,i];
 				
 				int r = Random.Range(i, 32);
 				
-				x[j,i] = x[j,r];
-				x[j,r] = temp;
+				schedule[j,i] = schedule[j,r];
+				schedule[j,r] = temp;
 			}
 		}
 		
@@ -339,22 +339,22 @@ public class TeamSelectionScript : MonoBehaviour {
 			for(int i = 0; i < 32; i++){
 				// Indices under 10 get a leading zero, so 7 becomes "07" and 27 stays "27"; each
 				// entry takes exactly two characters, each row 64 and each block 256.
-				if(x[j,i] >= 10) block1+= x[j,i].ToString();
-				else block1 = block1+"0"+x[j,i].ToString();
+				if(schedule[j,i] >= 10) block1+= schedule[j,i].ToString();
+				else block1 = block1+"0"+schedule[j,i].ToString();
 			}
 		}
 		
 		for(int j = 4; j < 8; j++){
 			for(int i = 0; i < 32; i++){
-				if(x[j,i] >= 10) block2+= x[j,i].ToString();
-				else block2 = block2+"0"+x[j,i].ToString();
+				if(schedule[j,i] >= 10) block2+= schedule[j,i].ToString();
+				else block2 = block2+"0"+schedule[j,i].ToString();
 			}
 		}
 		
 		for(int j = 8; j < 12; j++){
 			for(int i = 0; i < 32; i++){
-				if(x[j,i] >= 10) block3+= x[j,i].ToString();
-				else block3 = block3+"0"+x[j,i].ToString();
+				if(schedule[j,i] >= 10) block3+= schedule[j,i].ToString();
+				else block3 = block3+"0"+schedule[j,i].ToString();
 			}
 		}
 		
