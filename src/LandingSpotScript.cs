@@ -10,7 +10,7 @@ public class LandingSpotScript
 {
     public void ShowPassLocation(Vector3 pos)
     {
-        GetComponent<Renderer>().material.color = new Color(1.0f, 1.0f, 1.0f, 1.0f); ;
+        GetComponent<Renderer>().material.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
         this.transform.position = pos;
         GetComponent<Animation>().Play();
     }

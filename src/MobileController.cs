@@ -137,8 +137,7 @@ public class MobileController
         }
         else if (myTouches.Length > 1)
         {
-            Touch second = Input.GetTouch(1);
-            return second.position;
+            return Input.GetTouch(1).position;
         }
 
         // Returns (0,0) when there are no touches. The ray checks above then aim at the screen
@@ -229,11 +228,11 @@ public class MobileController
 
     public Vector2 GetAnologInput()
     {
-        InputDevice activeDevice = InControl.InputManager.ActiveDevice;
+        InputDevice activeDevice = InputManager.ActiveDevice;
 
         // The first time a non-touch, non-null device is active, on-screen touch controls are
         // switched off. Nothing here turns them back on.
-        if (activeDevice != (TouchManager.Device) && activeDevice != InputDevice.Null)
+        if (activeDevice != TouchManager.Device && activeDevice != InputDevice.Null)
             TouchManager.ControlsEnabled = false;
 
         return activeDevice.Direction;

@@ -61,7 +61,7 @@ public class MobileUniformTexturePool
         return uniformMap;
     }
 
-    private UnifromStruct updateCustomUniformJerseyNumberColors(string teamDir, UnifromStruct teamUniforms)
+    private UnifromStruct updateCustomUniformJerseyNumberColors(string teamName, UnifromStruct teamUniforms)
     {
         // Lines from the third one on are data. Each has four '*'-separated fields: type, red,
         // green, blue from 0 to 255. For example, "HOME * 255 * 0 * 0" gives a red home number.

@@ -15,7 +15,7 @@ public class TeamUniformSelector : MonoBehaviour {
 
 	private List<string> teams;
 
-	private System.Globalization.TextInfo textInfo; 
+	private TextInfo textInfo; 
 	
 	void Awake()
 	{
@@ -30,9 +30,7 @@ public class TeamUniformSelector : MonoBehaviour {
 	public UnifromStruct GetUniformsForTeam(int i, int uniformIndex)
 	{
 		string teamName = teams[i];
-		UnifromStruct team = MobileUniformTexturePool.instance.uniformMap[teamName];
-		
-		return team;
+		return MobileUniformTexturePool.instance.uniformMap[teamName];
 	}
 
 	void handleTeamSelect()

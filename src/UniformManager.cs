@@ -15,7 +15,7 @@ public class UniformManager : MonoBehaviour {
 
 	public void ApplyUniform(UnifromStruct uni, int version)
 	{
-		this.currentCustomUniform = uni;
+		currentCustomUniform = uni;
 
 		foreach (Renderer r in uniformComponents)
 		{
