@@ -1,5 +1,5 @@
 /*
- * The start: a console program that does the engine's part for the scripts. It builds each scene
+ * A console program that does the engine's part for the scripts. It builds each scene
  * the scripts load (Scenes.cs), runs the engine stand-in's frames at a fixed step, and reads one
  * command a line from standard input:
  *   press NAME         click the on-screen button whose UIButtonMessage calls NAME, then let 0.5 s pass
@@ -83,7 +83,7 @@ public static class Program
 			p += t.localPosition;
 			UIWidget w = t.GetComponent<UIWidget>();
 			TweenAlpha fade = t.GetComponent<TweenAlpha>();
-			alpha *= w != null ? w.alpha : fade != null ? fade.current : 1;
+			alpha *= w != null ? w.alpha : fade != null ? fade.value : 1;
 		}
 		return Math.Abs(p.x) < 640 && Math.Abs(p.y) < 360 && alpha > 0.01f;
 	}

@@ -17,7 +17,7 @@ public static class Scenes
 		{
 			case "Splash": Splash(); break;
 			case "Title Screen": TitleScreen(); break;
-			default: Console.WriteLine("Scene '" + scene + "' is not built by the host yet."); break;
+			default: Console.WriteLine("Scene '" + scene + "' is not built by the host."); break;
 		}
 	}
 

@@ -134,7 +134,7 @@ public class TweenPosition : UITweener
 public class TweenAlpha : UITweener
 {
 	public float from, to;
-	float value
+	public float value
 	{
 		get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.alpha : alphaNoWidget; }
 		set { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.alpha = value; alphaNoWidget = value; }
@@ -149,8 +149,6 @@ public class TweenAlpha : UITweener
 		if (duration <= 0) { tw.Sample(1); tw.enabled = false; }
 		return tw;
 	}
-	/// <summary>The alpha the tween has set (a panel has no widget of its own).</summary>
-	public float current { get { return value; } }
 }
 
 public static class NGUITools
