@@ -1,5 +1,5 @@
 /*
- * The start: the host builds the scenes, runs the frames and works the on-screen buttons.
+ * The host builds the scenes, runs the frames and works the on-screen buttons.
  */
 using UnityEngine;
 using Xunit;

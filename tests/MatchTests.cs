@@ -1,5 +1,5 @@
 /*
- * Jobs 4-6: a match against the computer, coach mode and the match HUD, through the host's
+ * A match against the computer, coach mode and the match HUD, through the host's
  * Title Screen, with the rules a play ends on.
  */
 using System;

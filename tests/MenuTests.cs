@@ -1,5 +1,5 @@
 /*
- * Jobs 2 and 3: the title menu and the quick-match team select, through the host's Title Screen.
+ * The title menu and the quick-match team select, through the host's Title Screen.
  */
 using System.Linq;
 using UnityEngine;

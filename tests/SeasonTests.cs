@@ -1,5 +1,5 @@
 /*
- * Job 7: season mode from the host's start: a new season in a save slot, its schedule, a week's
+ * Season mode from the host's start: a new season in a save slot, its schedule, a week's
  * game played and the rest simulated, the slot read back, and erased.
  */
 using System.Linq;
@@ -13,7 +13,7 @@ public class SeasonTests
 	{
 		Scene.StartHost();
 		Scene.Press("PlaySeasonMode", "SelectSlot1", "Hover" + team, "SetTeamChoice", "SelectDifficulty2");
-		return UnityEngine.Object.FindObjectOfType<SeasonHomeScript>();
+		return Object.FindObjectOfType<SeasonHomeScript>();
 	}
 
 	[Fact]
@@ -25,7 +25,7 @@ public class SeasonTests
 		Assert.Equal("PRO", PlayerPrefs.GetString("s1-Difficulty"));
 
 		Scene.Press("PlayWeek");
-		GameSetup game = UnityEngine.Object.FindObjectOfType<GameSetup>();
+		GameSetup game = Object.FindObjectOfType<GameSetup>();
 		MatchTests.PlayShortMatch(game);
 		bool won = game.userScore > game.compScore;
 		string screen = Scene.Press("ExitGame");
@@ -132,7 +132,7 @@ public class SeasonTests
 		NewSeason(9);
 		PlayerPrefs.SetInt("s1-Week", 5);
 		Scene.Press("FadeToTitleScreen", "PlaySeasonMode", "SelectSlot1", "PlayWeek");
-		GameSetup game = MatchTests.ComputerRunnerInPlay(UnityEngine.Object.FindObjectOfType<GameSetup>());
+		GameSetup game = MatchTests.ComputerRunnerInPlay(Object.FindObjectOfType<GameSetup>());
 		Assert.False(game.userIsHomeTeam);
 		game.ballHolder.transform.position = new Vector3(0, 0, 48.5f);
 		Scene.Run(3f);

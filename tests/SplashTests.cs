@@ -1,5 +1,5 @@
 /*
- * Start job: the splash fades its texts in and out, then asks for the title screen by itself.
+ * The splash fades its texts in and out, then asks for the title screen by itself.
  */
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,5 @@
 /*
- * Jobs 8-10: the store stays unpaid, the sidelines wear the teams' uniforms, and the music follows
+ * The store stays unpaid, the sidelines wear the teams' uniforms, and the music follows
  * the game state.
  */
 using System.Linq;
@@ -33,7 +33,6 @@ public class StoreTests
 	public void SidelinesWearTheHomeAndAwayUniformsWithTheirNumberColours()
 	{
 		GameSetup game = Scene.StartMatch(0, 9);
-		UniformManager home = game.homeSideline.players[0].uniManager, away = game.awaySideline.players[0].uniManager;
 		Assert.Same(Uniform.GetUniformsFor("arizona").Single(u => u.UniformName == "Home").UniformTexture,
 			game.homeSideline.players[0].bodyRend.material.mainTexture);
 		Assert.Same(Uniform.GetUniformsFor("denver").Single(u => u.UniformName == "Away").UniformTexture,
